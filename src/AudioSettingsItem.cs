@@ -63,6 +63,7 @@ public class AudioSettingsItem : MonoBehaviour
 		{
 			StaticData.Sound = value;
 		}
+		StaticData.SaveSettings();
 	}
 
 	public void SetValue()

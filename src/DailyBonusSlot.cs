@@ -30,6 +30,7 @@ public class DailyBonusSlot : MonoBehaviour
         chest.DOKill(false);
         chest.localScale = Vector2.one;
         chest_image.sprite = opened_chest_sprite;
+        opened = true;
         button.interactable = false;
         highlight.SetActive(false);
         if (OnOpen != null)

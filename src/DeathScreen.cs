@@ -16,6 +16,7 @@ public class DeathScreen : MonoBehaviour
     {
         hours_label.text = string.Format("{0}{1}{2}", Translator.Translate("You survived "), MainController.Instance.total_hours_this_try, Translator.Translate(" hours"));
         level_label.text = MainController.Instance.player_frame.level_label.text;
+        StartCoroutine(crt_CountScore());
     }
 
     /// <summary>

@@ -142,6 +142,8 @@ public class Enemy : MonoBehaviour, IDamagable, ILootable {
         enabled = false;
         agent.enabled = false;
         MessageQueue.Add(new Message(" killed", Icon, xp));
+        if (OnDeath != null)
+            OnDeath(this);
     }
 
     void Update() {

@@ -47,6 +47,19 @@ public class IORef : System.IComparable {
         return false;
     }
 
+    /// <summary>
+    /// Agrees with ==, so List.Contains and List.Remove find an equal reference.
+    /// </summary>
+    public override bool Equals(object obj) {
+        IORef ior = obj as IORef;
+        if ((object)ior == null) return false;
+        return id == ior.id && value == ior.value;
+    }
+
+    public override int GetHashCode() {
+        return id.GetHashCode() ^ value.GetHashCode();
+    }
+
     public static implicit operator int(IORef ior) {
         return ior.id;
     }

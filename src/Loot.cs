@@ -91,8 +91,8 @@ public class LootV2 {
     }
 
     public void Remove(IORef io) {
-        // List.Remove uses Equals, which IORef does not override, so only the same instance is
-        // removed, not an equal id/value pair.
+        // List.Remove uses IORef.Equals, so the first entry with the same id and value is
+        // removed.
         list.Remove(io);
 
         if (OnValueChanged != null)

@@ -650,6 +650,10 @@ public class MainController : MonoBehaviour
         }
         else
         {
+            if (StaticData.level_data_v2 == null)
+            {
+                UpgradeToV2();
+            }
             player.transform.position = StaticData.level_data.player_position;
             player.hp.SetCurrentValue(StaticData.level_data.hp);
             player.hunger.SetCurrentValue(StaticData.level_data.hunger);
@@ -660,10 +664,6 @@ public class MainController : MonoBehaviour
             }
             StaticData.Coins = StaticData.level_data_v2.coins;
             total_xp = StaticData.XPOnStart;
-            if (StaticData.level_data_v2 == null)
-            {
-                UpgradeToV2();
-            }
             int iterator = 0;
             int loot_iterator = 0;
             var level_list = StaticData.level_data.existing_objects_list;
@@ -714,6 +714,7 @@ public class MainController : MonoBehaviour
     /// </summary>
     void UpgradeToV2()
     {
+        StaticData.level_data_v2 = new LevelDataV2();
         StaticData.level_data_v2.list = StaticData.level_data.list.Select(
                 x => new LevelDataV2.InterractableObjectLevelDataV2(x,
                     IOCollection.GetInfo(x.id).is_equipable

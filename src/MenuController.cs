@@ -19,6 +19,7 @@ public class MenuController : MonoBehaviour
 	public LevelSelection[] level_buttons;
 
 	public LoadingScreen loading;
+	public Blocker blocker;
 
 	public Animator crossovers;
 
@@ -128,7 +129,8 @@ public class MenuController : MonoBehaviour
 
 	public void ShowBlocker(int lvl_req)
 	{
-		
+		blocker.SetLevel(lvl_req);
+		blocker.Show();
 	}
 
 	public void ShowAchievementsUI()

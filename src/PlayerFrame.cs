@@ -56,8 +56,8 @@ public class PlayerFrame : MonoBehaviour
     {
         if (maxed)
             return;
+        int remains = xp + add_xp - CurrentLvlXPTrashold;
         xp = Mathf.Clamp(xp + add_xp, 0, CurrentLvlXPTrashold);
-        int remains = add_xp - xp;
         if (xp < CurrentLvlXPTrashold)
         {
             SetXP(xp);
@@ -66,6 +66,7 @@ public class PlayerFrame : MonoBehaviour
         if (OnLevelUp != null)
             OnLevelUp(this.lvl + 1);
         SetLvl(lvl + 1);
+        xp = 0;
         // xp_to_lvl holds one threshold per level, so going past its end means max level.
         if (xp_to_lvl.Length < lvl)
         {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using PlayerPrefsS;
 
 /// <summary>
 /// Process-wide game state shared between the menu and level scenes, plus saving and loading of it

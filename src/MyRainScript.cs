@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// The rain sound: a loop played at RainIntensity, faded out at 0.
+/// </summary>
+public class MyRainScript : MonoBehaviour
+{
+    public AudioClip rain_sound;
+
+    LoopingAudioSource loop;
+    float rain_intensity;
+
+    public float RainIntensity
+    {
+        get { return rain_intensity; }
+        set
+        {
+            rain_intensity = value;
+            if (value > 0)
+                loop.Play(value);
+            else
+                loop.Stop();
+        }
+    }
+
+    void Awake()
+    {
+        loop = new LoopingAudioSource(this, rain_sound);
+    }
+
+    void Update()
+    {
+        loop.Update();
+    }
+}
