@@ -121,6 +121,7 @@ static partial class GameScene
         var sounds = go.AddComponent<PlayerSounds>();
         sounds.walk_src = go.AddComponent<AudioSource>();
         sounds.walk_src.loop = true;
+        sounds.walk_src.clip = Clip("Walk");
         sounds.action_src = go.AddComponent<AudioSource>();
         sounds.take_damage_src = go.AddComponent<AudioSource>();
         sounds.walk = Clip("Walk");

@@ -35,12 +35,12 @@ public class LootableContainer : Container, IMenuWithOptionalButtons
     public void ActionGet()
     {
         // The item stays in the loot unless the player's container accepts it.
-        if (!player_container.Add(new IORef((int)selected_slot.io)))
+        if (!player_container.Add(selected_slot.io))
         {
             MessageQueue.Add(new Message("Inventory full"));
             return;
         }
-        Remove(new IORef((int)selected_slot.io));
+        Remove(selected_slot.io);
         Sort();
         HideButtons();
     }

@@ -1,0 +1,203 @@
+// The rules, branches and error paths the jobs rest on: full backpack, take-only loot, crafting and
+// ammunition refused, XP carry, the clock, the fortune wheel, saves and their upgrade, translations.
+using System.Collections.Generic;
+using System.Linq;
+using PlayerPrefsS;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class Rules
+{
+	const int Wood = 1, Stone = 2, Axe = 3, Berries = 4, Fish = 6, Chest = 7, Bow = 18, Arrow = 19, Meat = 23;
+
+	static PlayerScript Player { get { return MainController.Instance.player; } }
+
+	static void Fill(int id, int count)
+	{
+		for (int i = 0; i < count; i++)
+			Player.backpack.Add(new IORef(id));
+	}
+
+	static int Count(int id)
+	{
+		return Player.backpack.GetContainer().Count(x => x.id == id);
+	}
+
+	[Fact]
+	public void Rules_LootTakeOneMovesTheItemAndTakeAllIsAllOrNothing()
+	{
+		var p = new Play().Island(1);
+		Player.backpack.Add(new IORef(Axe) { value = 25 });
+		p.Do("press Chest", "wait 3", "press Option 1", "wait 1", "drag Slot 1 Loot Window");
+		Fill(Stone, 11);
+		string s = p.Do("press Take All", "wait 1", "screen");
+		Assert.Contains("Inventory full", s);
+		Assert.True(Count(Stone) == 11 && s.Contains("Loot 7 Icon"), s);
+		// The worn axe comes back as it went in (durability kept) and leaves the chest.
+		s = p.Do("press Loot 3", "press Collect", "screen");
+		Assert.True(s.Contains("Slot 12 Icon: image ITEM3\n  Slot 12 Durability: image - fill 0.5"), s);
+		Assert.DoesNotContain("image ITEM3", s.Substring(s.IndexOf("Loot 1")));
+		s = p.Do("press Loot 1", "press Collect", "screen");
+		Assert.True(Player.backpack.GetContainer().Count == 12 && s.Contains("Loot 6 Icon"), s);
+	}
+
+	[Fact]
+	public void Rules_TakeOnlyLootGivesEachItemOnce()
+	{
+		var p = new Play().Island(1);
+		Enemy wolf = MainController.Instance.enemy_controller.list_of_enemies.First(e => e.Name == "Wolf");
+		wolf.TakeDamage(1000);
+		p.Do("wait 1", "press " + wolf.name, "press Option 1", "press Loot 1", "press Collect", "press Backpack");
+		string s = p.Do("press " + wolf.name, "press Option 1", "screen");
+		Assert.Contains("Loot 1 Icon: image ITEM23", s);
+		Assert.DoesNotContain("Loot 2", s);
+		s = p.Do("press Take All", "press Backpack", "press " + wolf.name, "press Option 1", "screen");
+		Assert.DoesNotContain("Loot 1", s);
+		Assert.Equal(2, Count(Meat));
+	}
+
+	[Fact]
+	public void Rules_CraftingWithoutEveryComponentIsRefused()
+	{
+		var p = new Play().Island(1);
+		Fill(Wood, 1);
+		Fill(Stone, 1);
+		// The axe needs wood twice: one wood cannot stand for both.
+		string s = p.Do("press Craft", "wait 1", "press Recipe 1", "wait 1", "press Backpack", "screen");
+		Assert.Equal(new[] { Wood, Stone }, Player.backpack.GetContainer().Select(x => x.id));
+		Assert.DoesNotContain("Crafted", s);
+	}
+
+	[Fact]
+	public void Rules_BowWithoutArrowsSaysSoAndItsLastShotBreaksIt()
+	{
+		var p = new Play().Island(1);
+		Player.backpack.Add(new IORef(Bow) { value = 1 });
+		p.Do("press Backpack", "press Slot 1", "press Use", "press Backpack", "press TNT", "wait 4", "press Option 1", "wait 3");
+		string s = p.Screen();
+		Assert.Contains("Out of ammunition", s);
+		Assert.True(GameObject.Find("TNT") != null && s.Contains("Equipped Icon: image ITEM18"), s);
+		Fill(Arrow, 1);
+		s = p.Do("wait 3", "press Backpack", "screen");
+		Assert.True(GameObject.Find("TNT") == null, "TNT not shot");
+		Assert.True(Count(Bow) + Count(Arrow) == 0 && !s.Contains("image ITEM18"), s);
+	}
+
+	[Fact]
+	public void Rules_XpCarriesAcrossLevelsAndIsRebuiltFromTotal()
+	{
+		new Play();
+		int[] table = { 100, 200, 300 };
+		var levels = new List<int>();
+		PlayerFrame frame = NewFrame();
+		frame.OnLevelUp += levels.Add;
+		frame.Init(table, 1, 50);
+		frame.AddXP(300);
+		Assert.Equal(new[] { 2, 3 }, levels);
+		Assert.Equal("3", frame.level_label.text);
+		Assert.Equal(50f / 300, frame.xp_slider.fillAmount, 3);
+		frame = NewFrame();
+		frame.Init(table, 650);
+		frame.AddXP(10);
+		Assert.Equal("4", frame.level_label.text);
+		Assert.Equal(1, frame.xp_slider.fillAmount);
+	}
+
+	static PlayerFrame NewFrame()
+	{
+		var frame = new GameObject("Frame").AddComponent<PlayerFrame>();
+		frame.level_label = new GameObject("Level").AddComponent<Text>();
+		frame.xp_slider = new GameObject("XP").AddComponent<Image>();
+		return frame;
+	}
+
+	[Fact]
+	public void Rules_ClockWrapsPastMidnight()
+	{
+		var p = new Play();
+		var clock = new GameObject("Clock").AddComponent<TimeController>();
+		clock.StartTime = new HourMin().Set(23, 0);
+		clock.is_underground = true;
+		clock.Init();
+		clock.AddTime(2, 30);
+		Assert.True(clock.GameTime.H == 1 && clock.GameTime.M == 30, clock.GameTime.H + ":" + clock.GameTime.M);
+		clock.AddTime(22, 29);
+		p.Do("wait 2");
+		Assert.True(clock.GameTime.H == 0 && clock.GameTime.M < 2, clock.GameTime.H + ":" + clock.GameTime.M);
+	}
+
+	[Fact]
+	public void Rules_FortuneAngleGivesItsReward()
+	{
+		var p = new Play().Island(1);
+		p.Do("press Coins", "press Fortune stone", "wait 6");
+		var wheel = Object.FindObjectOfType<FortuneWindow>();
+		// Rewards: wood, stone, berries, arrows, fish, axe, a 60 degree sector each from the top.
+		wheel.min_rotation = wheel.max_rotation = 3 * 360 + 210;
+		string s = p.Do("press Spin For Coin", "wait 6", "screen");
+		Assert.Contains("Prize Icon: image ITEM3", s);
+		wheel.min_rotation = wheel.max_rotation = 3 * 360 + 30;
+		s = p.Do("press Take Prize", "press Spin For Coin", "wait 6", "screen");
+		Assert.Contains("Prize Icon: image ITEM4", s);
+		Assert.True(Count(Axe) == 1 && Count(Berries) == 2, s);
+	}
+
+	[Fact]
+	public void Rules_SaveRoundTripKeepsSharedReferences()
+	{
+		var p = new Play();
+		var data = new LevelDataV2();
+		data.list.Add(new LevelDataV2.InterractableObjectLevelDataV2 { id = Chest, position = new Vector3(5, 0, 6), durability = float.PositiveInfinity });
+		var loot = new LootV2 { max_size = 8 };
+		loot.list.Add(new IORef(Axe) { value = 7 });
+		loot.OnValueChanged += () => data.coins++;
+		data.attached_loot.Add(new LevelDataV2.AttachedLootLevelDataV2 { object_save_id = data.list[0], loot = loot });
+		PlayerPrefsSerializer.SavePrefData("Level1Data2", data);
+		PlayerPrefs.Save();
+		PlayerPrefs.FilePath = p.prefs;
+		var back = PlayerPrefsSerializer.LoadPrefData<LevelDataV2>("Level1Data2");
+		Assert.Same(back.list[0], back.attached_loot[0].object_save_id);
+		Assert.Equal(new Vector3(5, 0, 6), back.list[0].position);
+		Assert.Equal(7, back.attached_loot[0].loot.list[0].value);
+		Assert.Null(PlayerPrefsSerializer.LoadPrefData<LevelDataV2>("Level2Data2"));
+	}
+
+	[Fact]
+	public void Rules_Version1BuiltChestKeepsItsLoot()
+	{
+		var p = new Play().Island(1);
+		p.Do("quit");
+		var old = PlayerPrefsSerializer.LoadPrefData<LevelData>("Level1Data");
+		var chest = new LevelData.InterractableObjectLevelData { id = Chest, position = new Vector3(6, 0, 6) };
+		old.list.Add(chest);
+		old.attached_loot.Add(new LevelData.AttachedLootLevelData { object_save_id = chest, loot = new Loot { max_size = 8, list = { Fish } } });
+		old.existing_objects_attached_loot.Add(new LevelData.AttachedLootLevelData { loot = new Loot { max_size = 8 } });
+		PlayerPrefsSerializer.SavePrefData("Data", old);
+		PlayerPrefs.DeleteKey("Level1Data");
+		PlayerPrefs.DeleteKey("Level1Data2");
+		PlayerPrefs.SetInt("version", 1);
+		PlayerPrefs.Save();
+		p = new Play(p.prefs);
+		string s = p.Do("press Play", "press Island 1", "wait 3", "press Close Bonus", "click 6 6", "wait 4", "press Option 1", "wait 1", "screen");
+		Assert.Contains("Loot 1 Icon: image ITEM6", s);
+	}
+
+	[Fact]
+	public void Rules_TranslationFallsBack()
+	{
+		new Play();
+		try
+		{
+			Translator.Init(Languages.Ru);
+			Assert.Equal("Ягоды", Translator.Translate("Berries"));
+			Translator.Init(Languages.Ge);
+			Assert.Equal("Ягоды", Translator.Translate("Berries"));
+			Application.systemLanguage = SystemLanguage.Unknown;
+			Translator.Init(Languages.MULTI);
+			Assert.Equal("Caught", Translator.Translate("Catched"));
+			Assert.Equal("No such text", Translator.Translate("No such text"));
+		}
+		finally { Application.systemLanguage = SystemLanguage.English; }
+	}
+}

@@ -1,0 +1,136 @@
+// Jobs 29-33 of DESIGN §5: map, messages, garden bed, camera, and the scene helpers.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class SceneJobs
+{
+	static GameObject Named(string name)
+	{
+		return Engine.Roots().Find(g => g.name == name);
+	}
+
+	static Transform Ui(string name)
+	{
+		return GameObject.Find(name).transform;
+	}
+
+	[Fact]
+	public void Job29_MapButtonWhenCarriedShowsTheMap()
+	{
+		var p = new Play().Island(1);
+		Assert.DoesNotContain("Open Map", p.Screen());
+		p.Do("press Map", "wait 2", "press Option 1", "wait 2", "press Open Map", "wait 1");
+		string s = p.Screen();
+		Assert.Contains("Map Image: image Map1", s);
+		Assert.Contains("Map Icon(Clone): image player", s);
+	}
+
+	[Fact]
+	public void Job30_MessagesQueueWithIconAndXp()
+	{
+		var p = new Play().Island(1);
+		p.Do("press Wood", "wait 2", "press Option 1", "wait 1", "press Stone", "wait 1", "press Option 1", "wait 1");
+		p.Do("press Craft", "wait 0.5", "press Recipe 4");
+		Assert.Contains("Message: \"added\"", p.Screen());
+		p.Do("wait 8");
+		string s = p.Screen();
+		Assert.Contains("Message: \"Crafted\"", s);
+		Assert.Contains("Message XP: \"+ 5 XP\"", s);
+		Assert.Contains("Message Icon: image ITEM19", s);
+	}
+
+	[Fact]
+	public void Job31_GardenBedGrowsAndRegrowsAfterHarvest()
+	{
+		var p = new Play().Island(1);
+		p.Do("wait 121", "press Tomato", "wait 3", "press Option 1", "wait 3", "press Backpack");
+		Assert.Contains("Slot 1 Icon: image ITEM17", p.Screen());
+		Assert.Contains("error", p.Do("press Tomato"));
+		Assert.DoesNotContain("error", p.Do("wait 121", "press Tomato"));
+	}
+
+	[Fact]
+	public void Job32_CameraFollowsZoomsAndShakes()
+	{
+		var p = new Play().Island(1);
+		Transform cam = Camera.main.transform, player = MainController.Instance.player.transform;
+		p.Do("click 10 0", "wait 3");
+		Assert.Equal(player.position.x, cam.position.x, 1);
+		float height = cam.position.y;
+		Input.touches = new[] { new Touch { position = new Vector2(0, 0) }, new Touch { position = new Vector2(500, 0) } };
+		p.Do("wait 0.1");
+		Input.touches[1].position = new Vector2(100, 0);
+		p.Do("wait 0.5");
+		Input.touches = new Touch[0];
+		Assert.True(cam.position.y > height + 5);
+		float shake = 0;
+		Action look = () => shake = Mathf.Max(shake, Vector3.Distance(cam.position, CameraZoom.RecomendedPosition));
+		Engine.OnFrameEnd += look;
+		p.Do("press Tree 4", "wait 3", "press Option 1", "wait 30");
+		Engine.OnFrameEnd -= look;
+		Assert.True(shake > .1f, "shake " + shake);
+	}
+
+	[Fact]
+	public void Job33_MenuBackgroundsAnchorsAndDecorations()
+	{
+		var p = new Play();
+		Camera cam = Camera.main;
+		float half = cam.orthographicSize, width = 2 * half * cam.aspect;
+		Assert.Equal(2 * half, GameObject.Find("Sky").GetComponent<Renderer>().bounds.size.y, 2);
+		Assert.Equal(width, GameObject.Find("Sea").GetComponent<Renderer>().bounds.size.x, 2);
+		Assert.Equal(half - 1.5f, GameObject.Find("Sun").transform.position.y, 2);
+		float x = cam.transform.position.x;
+		Input.SetMouseButton(0, true);
+		Input.SetAxis("Mouse X", -10);
+		p.Do("wait 1");
+		Input.SetMouseButton(0, false);
+		Input.SetAxis("Mouse X", 0);
+		Assert.True(cam.transform.position.x > x);
+		p.Do("press Settings", "wait 1");
+		Assert.DoesNotContain("Music bar", p.Screen());
+		Assert.True(Ui("Play").localScale.x > 1);
+		Assert.NotEqual(1, Ui("No ads").localScale.x);
+		Assert.NotEqual(0, Ui("Bubble").localEulerAngles.z);
+		p.Do("press Play", "wait 1");
+		Assert.True(Ui("Lock 3").localScale.x < 1);
+		var shell = GameObject.Find("Shell").GetComponent<WorldButton>();
+		int up = 0, locked = 0;
+		shell.OnUp += b => up++;
+		shell.OnUpWhenLocked += b => locked++;
+		p.Do("press Shell");
+		shell.Lock();
+		p.Do("press Shell");
+		Assert.Equal((1, 1), (up, locked));
+	}
+
+	[Fact]
+	public void Job33_LevelHelpers()
+	{
+		var p = new Play().Island(1);
+		var label = GameObject.Find("Cave Label");
+		label.GetComponent<Indicator>().SetText("Cave 2");
+		Assert.Equal(2.8f, label.transform.Find("_mid").localScale.x, 2);
+		Assert.False(GameObject.Find("Torch").GetComponentInChildren<Light>().enabled);
+		p.Do("press Torch", "wait 2", "press Option 1", "wait 2", "press Backpack", "press Slot 1", "press Use");
+		Assert.True(MainController.Instance.player.weapon_handler.GetComponentInChildren<Light>().enabled);
+		Assert.True(UIInfo.UIClick);
+		p.Do("click 3 3");
+		Assert.False(UIInfo.UIClick);
+		var rock = GameObject.Find("Rock").transform;
+		float y = rock.position.y;
+		rock.position += Vector3.up * 5;
+		p.Do("wait 0.1");
+		Assert.Equal(y, rock.position.y, 2);
+		int enemies = UnityEngine.Object.FindObjectsOfType<Enemy>().Length;
+		Named("Enemy Spawner").SetActive(true);
+		Named("Start Items").SetActive(true);
+		p.Do("wait 0.1");
+		Assert.Equal(enemies + 1, UnityEngine.Object.FindObjectsOfType<Enemy>().Length);
+		Assert.Contains("Icon: image ITEM3", p.Screen());
+		Assert.Equal(6, Resources.Load<ItemsInfo>("Data/ItemsInfo").GetInfo("Fish").ID);
+		Named("Interface Null Test").SetActive(true);
+		Assert.Contains("False", p.Do("wait 0.1"));
+	}
+}
