@@ -5,8 +5,8 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast, LocalAxisAdd }
 
     // Linear, InOutSine, OutQuad, OutQuart and OutBack have their curves; others act as OutQuad.
-    public enum Ease { Unset, Linear, InOutSine, OutQuad, OutQuart, OutBack }
+    public enum Ease { Linear, InOutSine, OutQuad, OutQuart, OutBack }
 }

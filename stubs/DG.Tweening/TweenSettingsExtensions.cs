@@ -30,11 +30,5 @@ namespace DG.Tweening
             t.unscaled = isIndependentUpdate;
             return t;
         }
-
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
-        {
-            t.delay = delay;
-            return t;
-        }
     }
 }

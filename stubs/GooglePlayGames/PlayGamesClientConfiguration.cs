@@ -3,11 +3,5 @@ namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration
     {
-        public static readonly PlayGamesClientConfiguration DefaultConfiguration = new PlayGamesClientConfiguration();
-
-        public class Builder
-        {
-            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
-        }
     }
 }

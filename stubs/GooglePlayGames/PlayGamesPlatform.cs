@@ -11,14 +11,10 @@ namespace GooglePlayGames
     {
         static PlayGamesPlatform instance;
 
-        public static bool DebugLogEnabled;
-
         public static PlayGamesPlatform Instance
         {
             get { if (instance == null) instance = new PlayGamesPlatform(); return instance; }
         }
-
-        public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
 
         // Makes it Social.Active.
         public static PlayGamesPlatform Activate()

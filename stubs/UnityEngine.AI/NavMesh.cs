@@ -32,9 +32,6 @@ namespace UnityEngine.AI
         [System.NonSerialized] Vector3 target;
         [System.NonSerialized] bool has_path;
 
-        public bool hasPath { get { return has_path; } }
-        public Vector3 destination { get { return has_path ? target : transform.position; } set { SetDestination(value); } }
-
         // Distance left on the flat path; 0 without a path.
         public float remainingDistance { get { return has_path ? Flat(target - transform.position).magnitude : 0f; } }
 

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Failed, Finished }
 
     public class ShowOptions
     {
@@ -23,11 +23,6 @@ namespace UnityEngine.Advertisements
         public static bool IsReady(string placementId = null)
         {
             return isInitialized;
-        }
-
-        public static void Show(ShowOptions showOptions)
-        {
-            Show(null, showOptions);
         }
 
         public static void Show(string placementId = null, ShowOptions showOptions = null)

@@ -8,11 +8,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
-
         public Vector2 position;
-        public Vector2 delta;
-        public InputButton button;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }

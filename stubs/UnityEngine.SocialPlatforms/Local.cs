@@ -12,8 +12,6 @@ namespace UnityEngine.SocialPlatforms
 
         public ILocalUser localUser { get { return this; } }
         public bool authenticated { get { return signed_in; } }
-        public string userName { get { return "Player"; } }
-        public string id { get { return "1"; } }
 
         public void Authenticate(Action<bool> callback)
         {

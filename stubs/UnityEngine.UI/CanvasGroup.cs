@@ -1,11 +1,10 @@
-// Stand-in for UnityEngine's CanvasGroup: alpha (0..1), interactable and blocksRaycasts of a UI subtree.
+// Stand-in for UnityEngine's CanvasGroup: alpha (0..1) and interactable of a UI subtree.
 namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
         [SerializeField] float m_Alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
 
         public float alpha
         {

@@ -4,6 +4,5 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class ScrollRect : MonoBehaviour
     {
-        public RectTransform content;
     }
 }

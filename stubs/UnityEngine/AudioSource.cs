@@ -32,9 +32,6 @@ namespace UnityEngine
         public void Pause() { paused = playing; }
         public void UnPause() { paused = false; }
 
-        // A one-shot leaves clip and play state alone; nothing is heard.
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
-
         void OnEnable()
         {
             if (playOnAwake && clip != null)

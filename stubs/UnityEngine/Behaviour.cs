@@ -19,7 +19,6 @@ namespace UnityEngine
                 else if (!value && enabledSent) { enabledSent = false; Engine.Send(this, "OnDisable"); }
             }
         }
-        public bool isActiveAndEnabled { get { return enabled_ && gameObject_ != null && gameObject_.activeInHierarchy; } }
         internal override bool Enabled { get { return enabled_; } }
     }
 }

@@ -19,21 +19,14 @@ namespace UnityEngine
             get { return gameObject_ != null ? gameObject_.name : base.name; }
             set { if (gameObject_ != null) gameObject_.name = value; else base.name = value; }
         }
-        public string tag { get { return gameObject_.tag; } set { gameObject_.tag = value; } }
         public bool CompareTag(string t) { return gameObject_.tag == t; }
 
         public T GetComponent<T>() { return gameObject_.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject_.GetComponent(type); }
         public T[] GetComponents<T>() { return gameObject_.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return gameObject_.GetComponents(type); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject_.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject_.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>(bool includeInactive = false) { return gameObject_.GetComponentInParent<T>(includeInactive); }
         public T[] GetComponentsInParent<T>(bool includeInactive = false) { return gameObject_.GetComponentsInParent<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            gameObject_.SendMessage(methodName, value, options);
-        }
 
         // true when lifecycle messages (Update...) go to this component
         internal virtual bool Enabled { get { return true; } }

@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { RequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -34,7 +34,6 @@ namespace UnityEngine
         {
             get { return activeSelf_ && !destroyed && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -78,7 +77,6 @@ namespace UnityEngine
             return null;
         }
         public T[] GetComponents<T>() { var l = new List<T>(); Collect(l, true, true); return l.ToArray(); }
-        public Component[] GetComponents(Type type) { return components.FindAll(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -135,6 +133,5 @@ namespace UnityEngine
             foreach (var c in components.ToArray())
                 if (!c.destroyed) Engine.Call(c, methodName, value);
         }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
     }
 }

@@ -3,13 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
-        public int fingerId;
-        public Vector2 position, deltaPosition;
-        public TouchPhase phase;
+        public Vector2 position;
     }
 
     public static class Input
@@ -24,7 +20,6 @@ namespace UnityEngine
         public static void SetAxis(string name, float value) { axes[name] = value; }
 
         public static bool GetMouseButton(int button) { return now[button]; }
-        public static bool GetMouseButtonDown(int button) { return now[button] && !before[button]; }
         public static bool GetMouseButtonUp(int button) { return !now[button] && before[button]; }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }
 

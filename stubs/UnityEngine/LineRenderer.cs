@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public void SetVertexCount(int count) { positionCount = count; }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) { return positions[index]; }
 
         public void SetPositions(Vector3[] points)
         {

@@ -15,10 +15,6 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in Engine.coroutines) if (c.owner == this && c.routine == routine) c.Stop();
-        }
         public void StopCoroutine(string methodName)
         {
             foreach (var c in Engine.coroutines) if (c.owner == this && c.method == methodName) c.Stop();

@@ -33,7 +33,6 @@ namespace UnityEngine
         public static void Add(string path, Object asset) { registered.Add((path, asset)); }
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type type)
         {
             foreach (var r in registered) if (r.path == path && type.IsInstanceOfType(r.asset)) return r.asset;

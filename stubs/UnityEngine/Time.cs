@@ -8,7 +8,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float timeScale = 1f;
-        public static float fixedDeltaTime { get { return Engine.FixedStep; } }
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
