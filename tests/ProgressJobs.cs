@@ -102,8 +102,20 @@ public class ProgressJobs
 		p.Do("press Tree 1", "wait 3", "press Option 1", "wait 30");
 		Assert.Contains("Tutorial Text: \"Craft 1 axe\"", p.Screen());
 		p = p.Restart();
-		p.Do("press Play", "press Island 1", "wait 3");
+		p.Do("press Play", "press Island 1", "wait 3", "press Close Bonus");
 		Assert.Contains("Tutorial Text: \"Craft 1 axe\"", p.Screen());
+		// Eating one of two berries shows the progress; the last step (sleep) completes the tutorial.
+		var tutor = MainController.Instance.tutor;
+		tutor.NextStateWithMessage();
+		tutor.NextStateWithMessage();
+		p.Do("press Berries", "wait 3", "press Option 1", "wait 2", "press Backpack", "press Slot 1", "press Use", "press Backpack");
+		Assert.Contains("Tutorial Text: \"Eat 1 berries\"", p.Do("wait 1", "screen"));
+		for (int i = 0; i < 3; i++)
+			tutor.NextStateWithMessage();
+		Assert.Contains("Tutorial Text: \"Sleep 1 time in a bed\"", p.Do("wait 1", "screen"));
+		p.Do("click -3 -8", "wait 5", "press Option 2", "wait 4");
+		Assert.Contains("Tutorial Text: \"Tutorial completed!\"", p.Screen());
+		Assert.Contains("Tutorial Text: \"Survive at island! Good luck!\"", p.Do("wait 3", "screen"));
 	}
 
 	[Fact]
