@@ -133,6 +133,7 @@ public class ProgressJobs
 		Assert.Contains("Equipped Icon: image ITEM3", s);
 		Assert.Contains("Slot 2 Icon: image ITEM4", s);
 		Assert.DoesNotContain("Loot 6 Icon", s);
+		Assert.Null(GameObject.Find("Berries"));
 	}
 
 	[Fact]

@@ -20,10 +20,13 @@ public class SceneJobs
 	{
 		var p = new Play().Island(1);
 		Assert.DoesNotContain("Open Map", p.Screen());
-		p.Do("press Map", "wait 2", "press Option 1", "wait 2", "press Open Map", "wait 1");
+		// A built workbench is one of the objects the map marks.
+		MainController.Instance.player.backpack.Add(new IORef(8));
+		p.Do("press Backpack", "drag Slot 1 6 6", "wait 6");
+		p.Do("press Map", "wait 3", "press Option 1", "wait 2", "press Open Map", "wait 1");
 		string s = p.Screen();
 		Assert.Contains("Map Image: image Map1", s);
-		Assert.Contains("Map Icon(Clone): image player", s);
+		Assert.Contains("Map Icon(Clone): image ITEM8\n  Map Icon(Clone): image player", s);
 	}
 
 	[Fact]
