@@ -94,6 +94,9 @@ public class CreatureAndActionJobs
 		string s = p.Do("press Bonus Chest 1", "wait 1", "screen");
 		Assert.DoesNotContain("Ad shown", s);
 		Assert.Contains("Bonus Popup", s);
+		// Only the chests still closed ask for an ad.
+		Assert.DoesNotContain("Bonus Chest 1 For Ad", s);
+		Assert.Contains("Bonus Chest 2 For Ad", s);
 		Assert.Contains("Ad shown: rewardedVideo", p.Do("press Take Bonus", "press Bonus Chest 2"));
 		p = p.Restart();
 		Assert.DoesNotContain("Daily Bonus", p.Do("press Play", "press Island 1", "wait 3", "screen"));
