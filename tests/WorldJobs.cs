@@ -52,6 +52,7 @@ public class WorldJobs
 		Assert.Contains("Equipped Durability: image - fill 0.96", s);
 		s = p.Do("press Rock", "wait 4", "press Option 1", "wait 2", "press Backpack", "screen");
 		Assert.Contains("Slot 1 Icon: image ITEM2", s);
+		Assert.Equal("PickStone", Object.FindObjectOfType<Sounder>().GetComponent<AudioSource>().clip.name);
 	}
 
 	[Fact]
