@@ -65,7 +65,9 @@ public class ProgressJobs
 	[Fact]
 	public void Job26_DayLightHourlyXpAndWeather()
 	{
-		var p = new Play().Island(1);
+		var p = new Play();
+		UnityEngine.Random.InitState(26);
+		p.Island(1);
 		var main = MainController.Instance;
 		float morning = main.time_controller.light.intensity;
 		p.Do("wait 61");
