@@ -148,6 +148,10 @@ public class ProgressJobs
 		var loot = new Loot { max_size = 8 };
 		loot.list.Add(4);
 		old.existing_objects_attached_loot.Add(new LevelData.AttachedLootLevelData { loot = loot });
+		// A built chest's loot is matched back to it by reference after the upgrade.
+		var chest = new LevelData.InterractableObjectLevelData { id = 7, position = new Vector3(6, 0, 6) };
+		old.list.Add(chest);
+		old.attached_loot.Add(new LevelData.AttachedLootLevelData { object_save_id = chest, loot = new Loot { max_size = 8, list = { 6 } } });
 		PlayerPrefsSerializer.SavePrefData("Data", old);
 		PlayerPrefs.DeleteKey("Level1Data");
 		PlayerPrefs.DeleteKey("Level1Data2");
@@ -159,5 +163,6 @@ public class ProgressJobs
 		Assert.Contains("Slot 1 Icon: image ITEM3", s);
 		Assert.Contains("Loot 1 Icon: image ITEM4", s);
 		Assert.Equal(IOCollection.GetInfo(3).equipable_info.durability, MainController.Instance.player.backpack.GetContainer()[0].value);
+		Assert.Contains("Loot 1 Icon: image ITEM6", p.Do("click 6 6", "wait 4", "press Option 1", "wait 1", "screen"));
 	}
 }

@@ -9,7 +9,7 @@ using Xunit;
 
 public class Rules
 {
-	const int Wood = 1, Stone = 2, Axe = 3, Berries = 4, Fish = 6, Chest = 7, Bow = 18, Arrow = 19, Meat = 23;
+	const int Wood = 1, Stone = 2, Axe = 3, Berries = 4, Chest = 7, Bow = 18, Arrow = 19, Meat = 23;
 
 	static PlayerScript Player { get { return MainController.Instance.player; } }
 
@@ -161,26 +161,6 @@ public class Rules
 		Assert.Equal(new Vector3(5, 0, 6), back.list[0].position);
 		Assert.Equal(7, back.attached_loot[0].loot.list[0].value);
 		Assert.Null(PlayerPrefsSerializer.LoadPrefData<LevelDataV2>("Level2Data2"));
-	}
-
-	[Fact]
-	public void Rules_Version1BuiltChestKeepsItsLoot()
-	{
-		var p = new Play().Island(1);
-		p.Do("quit");
-		var old = PlayerPrefsSerializer.LoadPrefData<LevelData>("Level1Data");
-		var chest = new LevelData.InterractableObjectLevelData { id = Chest, position = new Vector3(6, 0, 6) };
-		old.list.Add(chest);
-		old.attached_loot.Add(new LevelData.AttachedLootLevelData { object_save_id = chest, loot = new Loot { max_size = 8, list = { Fish } } });
-		old.existing_objects_attached_loot.Add(new LevelData.AttachedLootLevelData { loot = new Loot { max_size = 8 } });
-		PlayerPrefsSerializer.SavePrefData("Data", old);
-		PlayerPrefs.DeleteKey("Level1Data");
-		PlayerPrefs.DeleteKey("Level1Data2");
-		PlayerPrefs.SetInt("version", 1);
-		PlayerPrefs.Save();
-		p = new Play(p.prefs);
-		string s = p.Do("press Play", "press Island 1", "wait 3", "press Close Bonus", "click 6 6", "wait 4", "press Option 1", "wait 1", "screen");
-		Assert.Contains("Loot 1 Icon: image ITEM6", s);
 	}
 
 	[Fact]
