@@ -109,7 +109,7 @@ public class PlayerContainer : Container, IMenuWithOptionalButtons
     void ActionDrop(IORef io_id)
     {
         HideButtons();
-        container.Remove(io_id);
+        Remove(io_id);
         InteractableObject obj = IOCollection.Build(io_id, owner.position);
         Sort();
     }
@@ -119,7 +119,7 @@ public class PlayerContainer : Container, IMenuWithOptionalButtons
     void ActionEqip(IORef io_id)
     {
         HideButtons();
-        container.Remove(io_id);
+        Remove(io_id);
         InteractableObject item = IOCollection.Create(io_id);
         MainController.Instance.player.EquipedItem = item;
         Sort();
@@ -128,7 +128,7 @@ public class PlayerContainer : Container, IMenuWithOptionalButtons
     void ActionConsume(IORef io_id)
     {
         HideButtons();
-        container.Remove(io_id);
+        Remove(io_id);
         InteractableObject item = IOCollection.GetInfo((int)io_id);
         MainController.Instance.player.Consume(item);
         Sounder.Instance.Play("PlayerEating");

@@ -27,6 +27,9 @@ public class SceneJobs
 		string s = p.Screen();
 		Assert.Contains("Map Image: image Map1", s);
 		Assert.Contains("Map Icon(Clone): image ITEM8\n  Map Icon(Clone): image player", s);
+		// Dropped from the backpack, the map takes its button with it.
+		p.Do("press Close Map", "wait 1", "press Slot 1", "press Drop", "wait 1");
+		Assert.DoesNotContain("Open Map", p.Screen());
 	}
 
 	[Fact]
