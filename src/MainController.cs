@@ -117,11 +117,11 @@ public class MainController : MonoBehaviour
         }
         player_frame.Init(DefaultValues.XPValues, StaticData.XPOnStart);
         player_frame.OnLevelUp += OnLvlUp;
+        tutor.current_state = StaticData.level_data.tutor_state;
         // The tutorial only runs on level 1 and while the saved state index is still inside the
         // state list.
         if (StaticData.level_data.tutor_state < tutor.states.Count && StaticData.LevelID == 1)
         {
-            tutor.current_state = StaticData.level_data.tutor_state;
             tutor.Init();
             // A saved tutor_value of -2 means the message shows the state's full count instead of
             // a stored value.

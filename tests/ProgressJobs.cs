@@ -118,6 +118,9 @@ public class ProgressJobs
 		p.Do("click -3 -8", "wait 5", "press Option 2", "wait 4");
 		Assert.Contains("Tutorial Text: \"Tutorial completed!\"", p.Screen());
 		Assert.Contains("Tutorial Text: \"Survive at island! Good luck!\"", p.Do("wait 3", "screen"));
+		// Once completed, it stays completed however often the game starts again.
+		p = p.Restart().Island(1).Restart().Island(1);
+		Assert.DoesNotContain("Tutorial Text", p.Screen());
 	}
 
 	[Fact]
