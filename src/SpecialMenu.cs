@@ -69,15 +69,13 @@ public class SpecialMenu : MonoBehaviour {
 
     public void Hide()
     {
+        _shown = false;
         if (music != null)
             music.DOFade(0f, 0.5f).SetUpdate(true).OnComplete(() => {
                 music.Stop();
             });
 
         window.DOScale(0f, time_to_show).SetUpdate(true).OnComplete(() => {
-            // Shown stays true until the closing tween completes, so the menu still counts as open
-            // while it shrinks.
-            _shown = false;
             gameObject.SetActive(false);
         });
         back.DOFade(0, time_to_show).SetUpdate(true);

@@ -65,6 +65,8 @@ public class SpecialUIController : MonoBehaviour
         // An unknown menu_name throws KeyNotFoundException after time and audio have already been
         // paused.
         dictionary[menu_name].Show();
+        // A Resume's fade still running would set the time scale back to 1 when it ends.
+        Instance.GameUI.DOKill();
         Instance.GameUI.DOFade(0f, dictionary[menu_name].time_to_show).SetUpdate(true);
 
         return dictionary[menu_name];

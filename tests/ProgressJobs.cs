@@ -55,6 +55,10 @@ public class ProgressJobs
 		var walk = MainController.Instance.player.sounds.walk_src;
 		p.Do("wait 1", "press Pause", "wait 1");
 		Assert.True(Time.timeScale == 0 && !walk.isPlaying);
+		// Paused again while the menu is still closing, the game stays paused.
+		p.Do("press Resume", "press Pause", "wait 1");
+		Assert.True(Time.timeScale == 0 && !walk.isPlaying);
+		Assert.Contains("Pause Menu", p.Screen());
 		p.Do("press Resume", "wait 1");
 		Assert.True(Time.timeScale == 1 && walk.isPlaying);
 		p.Do("press Pause", "press Exit To Menu", "wait 2");
