@@ -125,6 +125,8 @@ public class MenuController : MonoBehaviour
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.Save();
         StaticData.level_data = null;
+        StaticData.menu_data = new MenuData();
+        StaticData.Coins = 0;
 	}
 
 	public void ShowBlocker(int lvl_req)

@@ -66,7 +66,13 @@ public class MenuJobs
 		s = p.Do("press Play", "press Island 3", "screen");
 		Assert.Contains("Blocker text: \"Reach level 3 to open island\"", s);
 		Assert.Equal("scene: Menu", s.Split('\n')[0]);
+		// Coins and the cave last played, as a run leaves them, go with the rest of the progress.
+		StaticData.Coins = 3;
+		StaticData.menu_data.SetLevelTag(1, "A");
 		p.Do("press OK", "press Back", "slide Music slider 0.3", "press Clear progress");
 		Assert.False(PlayerPrefs.HasKey("Music"));
+		s = p.Do("press Play", "press Island 1", "wait 3", "screen");
+		Assert.Contains("scene: Level1\n", s);
+		Assert.Contains("Coin Count: \"0\"", s);
 	}
 }
