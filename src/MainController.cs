@@ -530,6 +530,8 @@ public class MainController : MonoBehaviour
         inter_controller.ShowCard(io, io.icon, io.io_name);
         player.LookAt(io.transform);
         int io_id = io.ID;
+        // The first hit waits a frame, so crt_process holds this coroutine when a hit stops it.
+        yield return null;
         // A destroyed Unity object compares equal to null, which ends the loop. io is destroyed by
         // then, so the IORef passed to OnGather is built from it.
         while (io != null)

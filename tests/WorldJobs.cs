@@ -52,6 +52,9 @@ public class WorldJobs
 		Assert.Contains("Equipped Durability: image - fill 0.96", s);
 		s = p.Do("press Rock", "wait 4", "press Option 1", "wait 2", "press Backpack", "screen");
 		Assert.Contains("Slot 1 Icon: image ITEM2", s);
+		// The axe breaks the rock in one hit: one stone, one wear.
+		Assert.DoesNotContain("Slot 2 Icon", s);
+		Assert.Contains("Equipped Durability: image - fill 0.94", s);
 		Assert.Equal("PickStone", Object.FindObjectOfType<Sounder>().GetComponent<AudioSource>().clip.name);
 	}
 
