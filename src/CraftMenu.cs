@@ -137,7 +137,7 @@ public class CraftMenu : OwerlayWindow
         }
         else
         {
-            player_backpack.Add(new IORef(card.Recipe.result_item_id));
+            player_backpack.Add(new IORef(IOCollection.GetInfo(card.Recipe.result_item_id)));
         }
 
         Validate();

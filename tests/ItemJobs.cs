@@ -49,6 +49,11 @@ public class ItemJobs
 		Assert.DoesNotContain("Slot 2 Icon", s);
 		Assert.Contains("+ 5 XP", s);
 		Assert.Contains("Recipe 12 Name", p.Do("click 3 3", "wait 3", "press Option 1", "wait 1", "screen"));
+		// A crafted axe has the prefab's durability, so it wears.
+		var bp = MainController.Instance.player.backpack;
+		bp.Add(new[] { new IORef(1), new IORef(1), new IORef(2) });
+		p.Do("press Recipe 1", "wait 1");
+		Assert.Equal(50, bp.GetContainer().Find(x => x.id == 3).value);
 	}
 
 	[Fact]
