@@ -66,8 +66,7 @@ public class FortuneWindow : MonoBehaviour
         // 360 / rewards.Length is integer division, so the reward count should divide 360 evenly.
         int reward_index = rewards.Length - (int)(degree / (360/rewards.Length)) - 1;
         won_icon.sprite = IOCollection.GetInfo(rewards[reward_index].ior).icon;
-        if (rewards[reward_index].count > 1)
-            count_object.SetActive(true);
+        count_object.SetActive(rewards[reward_index].count > 1);
         count_label.text = rewards[reward_index].count.ToString();
         // Each item is added one at a time, count times.
         for(int i = 0; i < rewards[reward_index].count; i++)

@@ -76,14 +76,23 @@ public class CreatureAndActionJobs
 		var p = new Play().Island();
 		StaticData.Coins = 1;
 		p.Do("click 0 -12", "wait 6");
+		var wheel = Object.FindObjectOfType<FortuneWindow>();
+		// Rewards: wood, stone, 2 berries, arrows, fish, axe, a 60 degree sector each from the top.
+		wheel.min_rotation = wheel.max_rotation = 3 * 360 + 30;
 		string s = p.Do("press Spin For Coin", "wait 6", "screen");
 		Assert.Contains("Fortune Coins: \"0\"", s);
 		// The wheel starts at 90 degrees; six prizes of 60 degrees, counted backwards.
-		float degree = (Object.FindObjectOfType<FortuneWindow>().rotation_wheel.localEulerAngles.z + 90) % 360;
+		float degree = (wheel.rotation_wheel.localEulerAngles.z + 90) % 360;
 		string prize = System.Text.RegularExpressions.Regex.Match(s, "Prize " + (6 - (int)(degree / 60)) + ": image (\\w+)").Groups[1].Value;
 		Assert.Contains("Prize Icon: image " + prize, s);
+		Assert.Contains("Prize Count: \"2\"", s);
+		wheel.min_rotation = wheel.max_rotation = 3 * 360 + 210;
 		Assert.Contains("Ad shown: rewardedVideo", p.Do("press Take Prize", "press Spin For Ad", "wait 4"));
-		Assert.Contains("Prize Popup", p.Screen());
+		s = p.Screen();
+		Assert.Contains("Prize Popup", s);
+		Assert.DoesNotContain("Prize Count", s);
+		var backpack = MainController.Instance.player.backpack.GetContainer();
+		Assert.True(backpack.Count(x => x.id == 3) == 1 && backpack.Count(x => x.id == 4) == 2, s);
 	}
 
 	[Fact]

@@ -1,5 +1,5 @@
 // The rules, branches and error paths the jobs rest on: full backpack, take-only loot, crafting and
-// ammunition refused, XP carry, the clock, the fortune wheel, saves and their upgrade, translations.
+// ammunition refused, XP carry, the clock, saves and their upgrade, translations.
 using System.Collections.Generic;
 using System.Linq;
 using PlayerPrefsS;
@@ -9,7 +9,7 @@ using Xunit;
 
 public class Rules
 {
-	const int Wood = 1, Stone = 2, Axe = 3, Berries = 4, Chest = 7, Bow = 18, Arrow = 19, Meat = 23;
+	const int Wood = 1, Stone = 2, Axe = 3, Chest = 7, Bow = 18, Arrow = 19, Meat = 23;
 
 	static PlayerScript Player { get { return MainController.Instance.player; } }
 
@@ -125,22 +125,6 @@ public class Rules
 		clock.AddTime(22, 29);
 		p.Do("wait 2");
 		Assert.True(clock.GameTime.H == 0 && clock.GameTime.M < 2, clock.GameTime.H + ":" + clock.GameTime.M);
-	}
-
-	[Fact]
-	public void Rules_FortuneAngleGivesItsReward()
-	{
-		var p = new Play().Island(1);
-		p.Do("press Coins", "press Fortune stone", "wait 6");
-		var wheel = Object.FindObjectOfType<FortuneWindow>();
-		// Rewards: wood, stone, berries, arrows, fish, axe, a 60 degree sector each from the top.
-		wheel.min_rotation = wheel.max_rotation = 3 * 360 + 210;
-		string s = p.Do("press Spin For Coin", "wait 6", "screen");
-		Assert.Contains("Prize Icon: image ITEM3", s);
-		wheel.min_rotation = wheel.max_rotation = 3 * 360 + 30;
-		s = p.Do("press Take Prize", "press Spin For Coin", "wait 6", "screen");
-		Assert.Contains("Prize Icon: image ITEM4", s);
-		Assert.True(Count(Axe) == 1 && Count(Berries) == 2, s);
 	}
 
 	[Fact]
