@@ -99,7 +99,7 @@ public class PlayerFrame : MonoBehaviour
     {
         get
         {
-            return xp_to_lvl[this.lvl - 1];
+            return xp_to_lvl[Math.Min(this.lvl, xp_to_lvl.Length) - 1];
         }
     }
 

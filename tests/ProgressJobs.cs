@@ -18,6 +18,11 @@ public class ProgressJobs
 		Assert.Contains("Level Up Text: \"Level 2 reached\"", s);
 		p.Do("press Level Up OK", "wait 1", "press Coins");
 		Assert.Contains("Coin Count: \"3\"", p.Screen());
+		// At the top level (level 20) the ad pays a quarter of the last threshold, 5000.
+		p = new Play();
+		PlayerPrefs.SetInt("XP", 30000);
+		p.Island(1).Do("press XP For Ad");
+		Assert.Equal(31250, MainController.Instance.total_xp);
 	}
 
 	[Fact]
