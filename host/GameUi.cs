@@ -64,7 +64,7 @@ static partial class GameScene
         var drag = Make.Image("Drag Icon", hud);
         drag.gameObject.SetActive(false);
         wc.dragging_copy = drag.transform;
-        wc.ignore_mask = Prefabs.GroundMask;
+        wc.ignore_mask = Prefabs.GroundMask | Prefabs.WaterMask;
         wc.collision_mask = Prefabs.ObjectsMask;
         wc.water_check_mask = Prefabs.WaterMask;
         var build_marker = Make.Obj("Build Marker");

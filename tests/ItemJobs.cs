@@ -56,9 +56,9 @@ public class ItemJobs
 	{
 		var p = new Play().Island();
 		p.Do("click -3 -8", "wait 5", "press Option 1", "wait 2", "click -4 -3", "wait 4", "press Option 1", "wait 1");
-		// The bed goes into the chest (sorted to its place) and back, is refused on the workbench, then built.
+		// The bed goes into the chest (sorted to its place) and back, is refused on the water and on the workbench, then built.
 		Assert.Contains("Loot 5 Icon: image ITEM11", p.Do("drag Slot 1 Loot Window", "screen"));
-		Assert.Contains("Slot 1 Icon: image ITEM11", p.Do("drag Loot 5 Backpack Window", "wait 1", "drag Slot 1 3 3", "wait 5", "screen"));
+		Assert.Contains("Slot 1 Icon: image ITEM11", p.Do("drag Loot 5 Backpack Window", "wait 1", "drag Slot 1 25 5", "wait 5", "drag Slot 1 3 3", "wait 5", "screen"));
 		Assert.DoesNotContain("Slot 1 Icon", p.Do("drag Slot 1 6 6", "wait 6", "screen"));
 		Assert.Contains("Card Name: \"Bed\"", p.Do("click 6 6", "wait 2", "screen"));
 	}
