@@ -173,12 +173,9 @@ static class LevelScenes
         contr.enemy_parent = Make.Obj("Enemies").transform;
         contr.realtime_scene_objects = Make.Obj("World").transform;
 
-        if (trees.Length > 0)
-        {
-            contr.tree_loader = Make.Obj("Trees").AddComponent<TreeLoader>();
-            for (int i = 0; i < trees.Length; i++)
-                Place(Prefabs.Tree, "Tree " + (i + 1), trees[i], contr.tree_loader.transform);
-        }
+        contr.tree_loader = Make.Obj("Trees").AddComponent<TreeLoader>();
+        for (int i = 0; i < trees.Length; i++)
+            Place(Prefabs.Tree, "Tree " + (i + 1), trees[i], contr.tree_loader.transform);
 
         contr.default_scene_objects = Make.Obj("Default Objects").transform;
         InteractableObject labelled = null;

@@ -136,6 +136,12 @@ public class ProgressJobs
 		Assert.Contains("Slot 2 Icon: image ITEM4", s);
 		Assert.DoesNotContain("Loot 6 Icon", s);
 		Assert.Null(GameObject.Find("Berries"));
+		// A session that starts in the cave is saved too.
+		p.Do("click 14 12", "wait 20");
+		p = p.Restart();
+		p.Do("press Play", "press Island 1", "wait 3", "press Chest", "wait 3", "press Option 1", "wait 1", "press Take All");
+		p = p.Restart();
+		Assert.Contains("Slot 6 Icon: image ITEM22", p.Do("press Play", "press Island 1", "wait 3", "press Backpack", "screen"));
 	}
 
 	[Fact]
