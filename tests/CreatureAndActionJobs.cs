@@ -22,9 +22,12 @@ public class CreatureAndActionJobs
 		p.Do("click 2 1", "wait 3", "press Option 1", "wait 2", "press Backpack", "press Slot 1", "press Use", "press Backpack");
 		p.Do("click " + (den.x - 4) + " " + (den.z + 3), "wait 8");
 		Assert.NotEqual(den, wolf.Position);
-		Assert.True(ItemJobs.Fill(p.Screen(), "HP Bar Fill") < 1, p.last);
+		float hp = ItemJobs.Fill(p.Screen(), "HP Bar Fill");
+		Assert.True(hp < 1, p.last);
 		p.Do("click " + wolf.Position.x + " " + wolf.Position.z, "press Option 1", "wait 6");
 		Assert.True(wolf.Dead);
+		// It bit on between the axe's blows (each plays its one-shot "Damaged" clip).
+		Assert.True(ItemJobs.Fill(p.Screen(), "HP Bar Fill") < hp - .05f, p.last);
 		// The coward runs at its flight speed (5) when the player comes near; roaming is at 1.5.
 		float fastest = 0;
 		p.Do("click " + (rabbit.Position.x + 3) + " " + (rabbit.Position.z - 3));

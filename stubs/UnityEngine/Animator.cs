@@ -15,7 +15,7 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length;
-        public string loop_while_bool;   // the clip restarts at its end while this bool parameter is true
+        public string loop_while_bool;   // while this bool parameter is true, the clip plays (again) as any clip ends
         public List<AnimationEvent> events = new List<AnimationEvent>();
     }
 
@@ -75,8 +75,10 @@ namespace UnityEngine
             }
             if (current != clip || clip_time < clip.length)
                 return;
-            if (!string.IsNullOrEmpty(clip.loop_while_bool) && GetBool(clip.loop_while_bool))
-                Begin(clip.name);
+            // As the engine's state machine: at the end of a clip, the clip of a bool parameter still true plays (again).
+            var next = clips.Find(c => c != null && !string.IsNullOrEmpty(c.loop_while_bool) && GetBool(c.loop_while_bool));
+            if (next != null)
+                Begin(next.name);
             else
                 current = null;
         }
