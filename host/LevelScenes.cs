@@ -232,5 +232,8 @@ static class LevelScenes
         ind.BaseScaleX = 1;
         ind.WidthMultipler = .3f;
         ind.anchor = Indicator.Anchor.mid;
+        // Laid out as the saved scene is, by the editor's OnValidate (after Awake has found the pieces).
+        go.SendMessage("Awake");
+        go.SendMessage("OnValidate");
     }
 }

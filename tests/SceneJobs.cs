@@ -113,6 +113,8 @@ public class SceneJobs
 	{
 		var p = new Play().Island(1);
 		var label = GameObject.Find("Cave Label");
+		// Laid out from the start: "Cave" stretches the middle to 2.2, the left piece sits at its edge.
+		Assert.Equal(-1.6f, label.transform.Find("_left").localPosition.x, 2);
 		label.GetComponent<Indicator>().SetText("Cave 2");
 		Assert.Equal(2.8f, label.transform.Find("_mid").localScale.x, 2);
 		Assert.False(GameObject.Find("Torch").GetComponentInChildren<Light>().enabled);
