@@ -65,9 +65,11 @@ public static class HostApp
 			case "drag": Drag(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries)); break;
 			case "slide": Slide(rest); break;
 			case "wait": Engine.Run(Num(rest)); break;
+			case "pinch": Pinch(Num(rest)); break;
+			case "swipe": Swipe(Num(rest)); break;
 			case "screen": Screen(); break;
 			case "quit": Engine.Quit(); break;
-			default: throw new ArgumentException("unknown command '" + cmd + "' (press, click, drag, slide, wait, screen, quit)");
+			default: throw new ArgumentException("unknown command '" + cmd + "' (press, click, drag, slide, wait, pinch, swipe, screen, quit)");
 		}
 	}
 
@@ -237,6 +239,29 @@ public static class HostApp
 			throw new ArgumentException("'" + go.name + "' has no slider");
 		PointAt(true, Vector3.zero);
 		slider.value = Num(rest.Substring(sp + 1));
+	}
+
+	/// <summary>Two touches move apart by px (together if negative) over ten frames, are held still for five, then lifted.</summary>
+	static void Pinch(float px)
+	{
+		float start = 100 + Math.Abs(px);
+		for (int i = 0; i <= 15; i++)
+		{
+			Input.touches = new[] { new Touch(), new Touch { position = new Vector2(start + px * Math.Min(i, 10) / 10, 0) } };
+			Engine.Run(1f / 30);
+		}
+		Input.touches = new Touch[0];
+	}
+
+	/// <summary>The mouse held and moved sideways by px over half a second, then released.</summary>
+	static void Swipe(float px)
+	{
+		Input.SetMouseButton(0, true);
+		// "Mouse X" is each frame's movement times the axis's default sensitivity, 0.1.
+		Input.SetAxis("Mouse X", px / 15 * .1f);
+		Engine.Run(.5f);
+		Input.SetMouseButton(0, false);
+		Input.SetAxis("Mouse X", 0);
 	}
 
 	/// <summary>Prints the open windows, then the active texts, the sprites and fills of active images and the sliders, by object name.</summary>

@@ -61,11 +61,7 @@ public class SceneJobs
 		p.Do("click 10 0", "wait 3");
 		Assert.Equal(player.position.x, cam.position.x, 1);
 		float height = cam.position.y;
-		Input.touches = new[] { new Touch { position = new Vector2(0, 0) }, new Touch { position = new Vector2(500, 0) } };
-		p.Do("wait 0.1");
-		Input.touches[1].position = new Vector2(100, 0);
-		p.Do("wait 0.5");
-		Input.touches = new Touch[0];
+		p.Do("pinch -400");
 		Assert.True(cam.position.y > height + 5);
 		float shake = 0;
 		Action look = () => shake = Mathf.Max(shake, Vector3.Distance(cam.position, CameraZoom.RecomendedPosition));
@@ -85,11 +81,7 @@ public class SceneJobs
 		Assert.Equal(width, GameObject.Find("Sea").GetComponent<Renderer>().bounds.size.x, 2);
 		Assert.Equal(half - 1.5f, GameObject.Find("Sun").transform.position.y, 2);
 		float x = cam.transform.position.x;
-		Input.SetMouseButton(0, true);
-		Input.SetAxis("Mouse X", -10);
-		p.Do("wait 1");
-		Input.SetMouseButton(0, false);
-		Input.SetAxis("Mouse X", 0);
+		p.Do("swipe -300");
 		Assert.True(cam.transform.position.x > x);
 		p.Do("press Settings", "wait 1");
 		Assert.DoesNotContain("Music bar", p.Screen());
