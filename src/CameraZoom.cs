@@ -41,6 +41,7 @@ public class CameraZoom : MonoBehaviour {
             else {
                 float this_frame_distance = Vector2.Distance(Input.touches[0].position, Input.touches[1].position), dif;
                 dif = (prev_frame_distance - this_frame_distance)/2500;
+                prev_frame_distance = this_frame_distance;
                 if (dif != 0)
                     zoom_value = Mathf.Clamp(zoom_value + dif, 0, 1);
             }

@@ -61,8 +61,9 @@ public class SceneJobs
 		p.Do("click 10 0", "wait 3");
 		Assert.Equal(player.position.x, cam.position.x, 1);
 		float height = cam.position.y;
-		p.Do("pinch -400");
-		Assert.True(cam.position.y > height + 5);
+		// A 250-pixel pinch together raises the zoom by 0.1 (the height by 1.5), then holding the fingers still changes nothing.
+		p.Do("pinch -250");
+		Assert.Equal(height + 1.5f, cam.position.y, 2);
 		float shake = 0;
 		Action look = () => shake = Mathf.Max(shake, Vector3.Distance(cam.position, CameraZoom.RecomendedPosition));
 		Engine.OnFrameEnd += look;
