@@ -64,12 +64,9 @@ public class SceneJobs
 		p.Do("click 10 0", "wait 3");
 		Assert.Equal(player.position.x, cam.position.x, 1);
 		float height = cam.position.y;
-		Input.touches = new[] { new Touch { position = new Vector2(0, 0) }, new Touch { position = new Vector2(500, 0) } };
-		p.Do("wait 0.1");
-		Input.touches[1].position = new Vector2(100, 0);
-		p.Do("wait 0.5");
-		Input.touches = new Touch[0];
-		Assert.True(cam.position.y > height + 5);
+		// A 250-pixel pinch together raises the zoom by 0.1 (the height by 1.5), then holding the fingers still changes nothing.
+		p.Do("pinch -250");
+		Assert.Equal(height + 1.5f, cam.position.y, 2);
 		float shake = 0;
 		Action look = () => shake = Mathf.Max(shake, Vector3.Distance(cam.position, CameraZoom.RecomendedPosition));
 		Engine.OnFrameEnd += look;
@@ -88,11 +85,7 @@ public class SceneJobs
 		Assert.Equal(width, GameObject.Find("Sea").GetComponent<Renderer>().bounds.size.x, 2);
 		Assert.Equal(half - 1.5f, GameObject.Find("Sun").transform.position.y, 2);
 		float x = cam.transform.position.x;
-		Input.SetMouseButton(0, true);
-		Input.SetAxis("Mouse X", -10);
-		p.Do("wait 1");
-		Input.SetMouseButton(0, false);
-		Input.SetAxis("Mouse X", 0);
+		p.Do("swipe -300");
 		Assert.True(cam.transform.position.x > x);
 		p.Do("press Settings", "wait 1");
 		Assert.DoesNotContain("Music bar", p.Screen());
@@ -116,6 +109,8 @@ public class SceneJobs
 	{
 		var p = new Play().Island(1);
 		var label = GameObject.Find("Cave Label");
+		// Laid out from the start: "Cave" stretches the middle to 2.2, the left piece sits at its edge.
+		Assert.Equal(-1.6f, label.transform.Find("_left").localPosition.x, 2);
 		label.GetComponent<Indicator>().SetText("Cave 2");
 		Assert.Equal(2.8f, label.transform.Find("_mid").localScale.x, 2);
 		Assert.False(GameObject.Find("Torch").GetComponentInChildren<Light>().enabled);
