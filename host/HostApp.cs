@@ -216,8 +216,6 @@ public static class HostApp
 		foreach (IDragHandler h in Handlers<IDragHandler>(src, true)) h.OnDrag(data);
 		Engine.Run(0.2f);
 
-		if (dst != null)
-			foreach (IDropHandler h in Handlers<IDropHandler>(dst, true)) h.OnDrop(data);
 		foreach (IEndDragHandler h in Handlers<IEndDragHandler>(src, true)) h.OnEndDrag(data);
 		if (dst != null)
 		{

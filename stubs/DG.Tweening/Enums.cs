@@ -5,8 +5,7 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo }
 
-    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum RotateMode { LocalAxisAdd }
 
-    // Linear, InOutSine, OutQuad, OutQuart and OutBack have their curves; others act as OutQuad.
-    public enum Ease { Linear, InOutSine, OutQuad, OutQuart, OutBack }
+    public enum Ease { OutQuad, OutQuart }
 }

@@ -39,19 +39,11 @@ namespace DG.Tweening
             }, duration);
         }
 
-        // LocalAxisAdd turns by endValue (degrees, any size) around the local axes; other modes go
-        // from the current local angles to endValue.
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        // LocalAxisAdd: turns by endValue (degrees, any size) around the local axes.
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             Quaternion from = Quaternion.identity;
-            Vector3 from_angles = Vector3.zero;
-            return DOTween.Add(target, () => { from = target.localRotation; from_angles = target.localEulerAngles; }, p =>
-            {
-                if (mode == RotateMode.LocalAxisAdd)
-                    target.localRotation = from * Quaternion.Euler(endValue * p);
-                else
-                    target.localRotation = Quaternion.Euler(from_angles + (endValue - from_angles) * p);
-            }, duration);
+            return DOTween.Add(target, () => from = target.localRotation, p => target.localRotation = from * Quaternion.Euler(endValue * p), duration);
         }
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration)

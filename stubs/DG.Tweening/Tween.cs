@@ -1,16 +1,14 @@
 // Stand-in for DG.Tweening's Tween and Tweener: one value animated over time on the frame loop.
 using System;
-using UnityEngine;
 
 namespace DG.Tweening
 {
     public class Tween
     {
         internal UnityEngine.Object target;
-        internal Action begin;            // reads the start value when the tween starts (after its delay)
+        internal Action begin;            // reads the start value when the tween starts
         internal Action<float> apply;     // sets the value at eased progress p (0 = start, 1 = end)
         internal float duration;
-        internal float delay;
         internal int loops = 1;           // -1: forever
         internal LoopType loop_type;
         internal Ease ease = Ease.OutQuad;
@@ -29,13 +27,6 @@ namespace DG.Tweening
             {
                 active = false;
                 return false;
-            }
-            if (delay > 0f)
-            {
-                delay -= dt;
-                if (delay > 0f)
-                    return true;
-                dt = -delay;
             }
             Start();
             elapsed += dt;
@@ -90,13 +81,7 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.Linear: return t;
-                case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1f) / 2f;
                 case Ease.OutQuart: return 1f - (1f - t) * (1f - t) * (1f - t) * (1f - t);
-                case Ease.OutBack:
-                    const float c1 = 1.70158f;
-                    float u = t - 1f;
-                    return 1f + (c1 + 1f) * u * u * u + c1 * u * u;
                 default: return 1f - (1f - t) * (1f - t);
             }
         }

@@ -19,7 +19,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (!enabled || !gameObject.activeInHierarchy || !IsInteractable())
+            if (!enabled || !gameObject.activeInHierarchy || !interactable)
                 return;
             onClick.Invoke();
         }

@@ -1,10 +1,9 @@
-// Stand-in for UnityEngine's CanvasGroup: alpha (0..1) and interactable of a UI subtree.
+// Stand-in for UnityEngine's CanvasGroup: alpha (0..1) of a UI subtree.
 namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
         [SerializeField] float m_Alpha = 1f;
-        public bool interactable = true;
 
         public float alpha
         {

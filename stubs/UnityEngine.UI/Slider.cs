@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's Slider: value kept within minValue..maxValue, onValueChanged on change.
+// Stand-in for UnityEngine.UI's Slider: value kept within 0..1, onValueChanged on change.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -8,9 +8,6 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
 
-        public float minValue = 0f;
-        public float maxValue = 1f;
-        public bool wholeNumbers;
         [SerializeField] float m_Value;
         [System.NonSerialized] SliderEvent m_OnValueChanged;   // runtime listeners: not copied by Instantiate
 
@@ -25,9 +22,7 @@ namespace UnityEngine.UI
             get { return m_Value; }
             set
             {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers)
-                    v = Mathf.Round(v);
+                float v = Mathf.Clamp01(value);
                 if (v == m_Value)
                     return;
                 m_Value = v;

@@ -24,7 +24,7 @@ namespace UnityEngine
         public int pixelHeight { get { return Screen.height; } }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
-        Vector3 Axis(float x, float y, float z) { return Geo.Rotate(transform.rotation, new Vector3(x, y, z)); }
+        Vector3 Axis(float x, float y, float z) { return transform.rotation * new Vector3(x, y, z); }
 
         // Viewport x and y run 0..1 across the view; z is the distance in front of the camera.
         public Vector3 WorldToViewportPoint(Vector3 position)

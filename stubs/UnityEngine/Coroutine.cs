@@ -29,7 +29,6 @@ namespace UnityEngine
     {
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
-        public bool allowSceneActivation = true;
         internal void Complete()
         {
             progress = 1f; isDone = true;

@@ -5,8 +5,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver }
-
     public sealed class GameObject : Object
     {
         [NonSerialized] internal List<Component> components = new List<Component>();
@@ -95,13 +93,6 @@ namespace UnityEngine
                 }
             return default(T);
         }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var l = new List<T>();
-            for (Transform t = _transform; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) t.gameObject.Collect(l, true, true);
-            return l.ToArray();
-        }
 
         // Components of type T on this object (and, unless selfOnly, its children depth-first).
         internal bool Collect<T>(List<T> list, bool includeInactive, bool selfOnly, bool firstOnly = false)
@@ -128,7 +119,7 @@ namespace UnityEngine
         }
 
         // Calls the named method (private too, with no or one argument) on every component of this object.
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
             foreach (var c in components.ToArray())
                 if (!c.destroyed) Engine.Call(c, methodName, value);

@@ -30,11 +30,11 @@ namespace UnityEngine
 
     public struct Keyframe
     {
-        public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
-    // Evaluated linearly between keys (tangents are not modelled), clamped outside them.
+    // Evaluated linearly between keys, clamped outside them.
     public class AnimationCurve
     {
         public Keyframe[] keys;

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float distance;
         public Collider collider;
     }
@@ -50,7 +50,6 @@ namespace UnityEngine
             {
                 Bounds b = c.WorldBounds();
                 float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity;
-                int axis = -1;
                 bool miss = false;
                 for (int i = 0; i < 3 && !miss; i++)
                 {
@@ -62,17 +61,15 @@ namespace UnityEngine
                     }
                     float ta = (lo - o) / di, tb = (hi - o) / di;
                     if (ta > tb) { float s = ta; ta = tb; tb = s; }
-                    if (ta > t0) { t0 = ta; axis = i; }
+                    if (ta > t0) t0 = ta;
                     if (tb < t1) t1 = tb;
                     miss = t0 > t1;
                 }
-                if (miss || axis < 0 || t0 < 0 || t0 > best)
+                if (miss || t0 < 0 || t0 > best)
                     continue;
                 best = t0;
                 found = true;
-                Vector3 n = Vector3.zero;
-                Geo.Set(ref n, axis, Geo.Get(d, axis) > 0 ? -1 : 1);
-                hitInfo = new RaycastHit { point = origin + d * t0, normal = n, distance = t0, collider = c };
+                hitInfo = new RaycastHit { point = origin + d * t0, distance = t0, collider = c };
             }
             return found;
         }
@@ -133,31 +130,17 @@ namespace UnityEngine
         internal static float Get(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
         internal static void Set(ref Vector3 v, int i, float f) { if (i == 0) v.x = f; else if (i == 1) v.y = f; else v.z = f; }
         internal static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-        internal static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-        static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
-
-        internal static Vector3 Rotate(Quaternion q, Vector3 v)
-        {
-            Vector3 u = new Vector3(q.x, q.y, q.z);
-            Vector3 t = Cross(u, v) * 2f;
-            return v + t * q.w + Cross(u, t);
-        }
-
-        internal static Vector3 Unrotate(Quaternion q, Vector3 v)
-        {
-            return Rotate(new Quaternion(-q.x, -q.y, -q.z, q.w), v);
-        }
 
         // World axis-aligned bounds of a box (local centre and size) under the transform.
         internal static Bounds Box(Transform t, Vector3 center, Vector3 size)
         {
             Quaternion q = t.rotation;
-            Vector3 s = t.lossyScale, e = Mul(size, s) * 0.5f;
-            Vector3 ax = Rotate(q, new Vector3(1, 0, 0)), ay = Rotate(q, new Vector3(0, 1, 0)), az = Rotate(q, new Vector3(0, 0, 1));
+            Vector3 s = t.lossyScale, e = Vector3.Scale(size, s) * 0.5f;
+            Vector3 ax = q * new Vector3(1, 0, 0), ay = q * new Vector3(0, 1, 0), az = q * new Vector3(0, 0, 1);
             Vector3 ext = Vector3.zero;
             for (int i = 0; i < 3; i++)
                 Set(ref ext, i, Math.Abs(Get(ax, i) * e.x) + Math.Abs(Get(ay, i) * e.y) + Math.Abs(Get(az, i) * e.z));
-            return new Bounds(t.position + Rotate(q, Mul(center, s)), ext * 2f);
+            return new Bounds(t.position + q * Vector3.Scale(center, s), ext * 2f);
         }
     }
 }

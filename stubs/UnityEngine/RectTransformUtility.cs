@@ -20,13 +20,13 @@ namespace UnityEngine
             if (cam != null)
             {
                 Ray ray = cam.ScreenPointToRay(screenPoint);
-                Vector3 n = Geo.Rotate(rect.rotation, new Vector3(0, 0, 1));
+                Vector3 n = rect.rotation * new Vector3(0, 0, 1);
                 float den = Geo.Dot(ray.direction, n);
                 if (Math.Abs(den) < 1e-6f)
                     return false;
                 world = ray.origin + ray.direction * (Geo.Dot(rect.position - ray.origin, n) / den);
             }
-            Vector3 local = Geo.Unrotate(rect.rotation, world - rect.position), s = rect.lossyScale;
+            Vector3 local = Quaternion.Inverse(rect.rotation) * (world - rect.position), s = rect.lossyScale;
             localPoint = new Vector2(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y);
             return true;
         }

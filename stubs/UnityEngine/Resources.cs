@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources: assets registered by the host, then files under <output>/Resources
-// (.json -> ScriptableObject, .png -> Sprite, .wav -> AudioClip). Also the Sprite, Texture2D and AudioClip assets.
+// (.json -> ScriptableObject, .png -> Sprite, .wav -> AudioClip). Also the Sprite and AudioClip assets.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,16 +8,7 @@ using System.Text.Json.Serialization;
 
 namespace UnityEngine
 {
-    public class Texture2D : Object
-    {
-        public int width, height;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
-
-    public class Sprite : Object
-    {
-        public Texture2D texture;
-    }
+    public class Sprite : Object { }
 
     public class AudioClip : Object
     {
@@ -72,20 +63,13 @@ namespace UnityEngine
             if (!fromFiles.TryGetValue(key, out var o))
             {
                 if (ext == ".json") o = (Object)JsonSerializer.Deserialize(File.ReadAllText(file), type, json);
-                else if (ext == ".png") o = new Sprite { texture = ReadPng(file) };
+                else if (ext == ".png") o = new Sprite();
                 else if (ext == ".wav") o = new AudioClip { length = WavLength(file) };
                 else return null;
                 o.name = Path.GetFileNameWithoutExtension(file);
                 fromFiles[key] = o;
             }
             return type.IsInstanceOfType(o) ? o : null;
-        }
-
-        static Texture2D ReadPng(string file)
-        {
-            byte[] b = File.ReadAllBytes(file);
-            if (b.Length < 24) return new Texture2D(0, 0);
-            return new Texture2D(b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23]);
         }
 
         // Seconds of sound: the data chunk's size over the format chunk's bytes per second.

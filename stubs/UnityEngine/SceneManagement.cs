@@ -9,23 +9,17 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static readonly List<string> order = new List<string>();
         static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> requests = new List<(string, LoadSceneMode, AsyncOperation)>();
         static string active = "";
 
-        public static void AddBuilder(string sceneName, Action build)
-        {
-            builders[sceneName] = build;
-            if (!order.Contains(sceneName)) order.Add(sceneName);
-        }
+        public static void AddBuilder(string sceneName, Action build) { builders[sceneName] = build; }
 
-        public static Scene GetActiveScene() { return Make(active); }
+        public static Scene GetActiveScene() { return new Scene { name = active }; }
 
         // Outside a frame the load happens at once; a script's call is carried out at the end of the frame.
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
@@ -48,7 +42,6 @@ namespace UnityEngine.SceneManagement
             var todo = requests.FindAll(r => frameStart ? r.op != null : r.op == null);
             foreach (var r in todo)
             {
-                if (r.op != null && !r.op.allowSceneActivation) { r.op.progress = 0.9f; continue; }
                 requests.Remove(r);
                 Load(r.name, r.mode);
                 if (r.op != null) r.op.Complete();
@@ -74,11 +67,9 @@ namespace UnityEngine.SceneManagement
             Engine.WakeFrom(start);
         }
 
-        static Scene Make(string name) { return new Scene { name = name, buildIndex = order.IndexOf(name) }; }
-
         internal static void ResetState()
         {
-            builders.Clear(); order.Clear(); requests.Clear();
+            builders.Clear(); requests.Clear();
             active = "";
         }
     }
