@@ -162,7 +162,7 @@ static partial class GameScene
         bonus.rewards = Rewards(Prefabs.Wood, 3, Prefabs.Berries, 2, Prefabs.Arrow, 3, Prefabs.Stone, 3);
         bonus.slots = Enumerable.Range(1, 3).Select(i => BonusSlot(w, i)).ToArray();
         GameObject pw;
-        bonus.bonus_window = Popup("Bonus Popup", w, out pw);
+        bonus.bonus_window = Popup<PopupWindow>("Bonus Popup", w, out pw);
         bonus.bounus_item_icon = Make.Image("Bonus Icon", pw);
         bonus.bonus_item_count = Make.Text("Bonus Count", pw);
         Make.Button("Take Bonus", pw, "Collect", () => bonus.bonus_window.Hide());
@@ -194,7 +194,7 @@ static partial class GameScene
         fortune.my_gold = Make.Text("Fortune Coins", w);
         fortune.play_gold = Make.Button("Spin For Coin", w, "Spin", () => fortune.PlayGold());
         fortune.play_ads = Make.Button("Spin For Ad", w, "Spin", () => fortune.PlayAds());
-        fortune.added = Popup("Prize Popup", w, out pw);
+        fortune.added = Popup<PopupWindow>("Prize Popup", w, out pw);
         fortune.won_icon = Make.Image("Prize Icon", pw);
         fortune.count_object = Make.Ui("Prize Count Box", pw);
         fortune.count_label = Make.Text("Prize Count", fortune.count_object);
@@ -258,10 +258,10 @@ static partial class GameScene
         return menu;
     }
 
-    static PopupWindow Popup(string name, GameObject parent, out GameObject window)
+    internal static T Popup<T>(string name, GameObject parent, out GameObject window) where T : PopupWindow
     {
         var go = Make.Ui(name, parent);
-        var p = go.AddComponent<PopupWindow>();
+        var p = go.AddComponent<T>();
         p.shadow = Make.Image(name + " Shadow", go);
         window = Make.Image(name + " Window", go).gameObject;
         p.window = window.transform;

@@ -94,7 +94,7 @@ static class MenuScene
 	static Button Btn(string name, GameObject parent, string label, Action click)
 	{
 		Button b = Make.Button(name, parent, label, click);
-		b.GetComponentInChildren<Text>().gameObject.AddComponent<TransScript>();
+		b.GetComponentInChildren<Text>(true).gameObject.AddComponent<TransScript>();
 		return b;
 	}
 
@@ -157,11 +157,8 @@ static class MenuScene
 
 	static PopupWindow LanguageWindow(GameObject canvas)
 	{
-		GameObject go = Make.Ui("Language window", canvas);
-		PopupWindow popup = go.AddComponent<PopupWindow>();
-		popup.shadow = Make.Image("Shadow", go);
-		GameObject panel = Make.Ui("Language panel", go);
-		popup.window = panel.transform;
+		GameObject panel;
+		PopupWindow popup = GameScene.Popup<PopupWindow>("Language window", canvas, out panel);
 		LanguageSelector sel = panel.AddComponent<LanguageSelector>();
 		sel.flag = Make.Image("Flag", panel);
 		sel.lang_label = Make.Text("Language name", panel);
@@ -172,20 +169,15 @@ static class MenuScene
 		sel.prev_button = Make.Button("Previous language", panel, null, () => sel.SwitchLanguage(-1)).transform;
 		Btn("Confirm", panel, "Confirm", sel.Confirm);
 		Btn("Close language", panel, "Back", popup.Hide);
-		go.SetActive(false);
 		return popup;
 	}
 
 	static Blocker BlockerPopup(GameObject canvas)
 	{
-		GameObject go = Make.Ui("Blocker", canvas);
-		Blocker blocker = go.AddComponent<Blocker>();
-		blocker.shadow = Make.Image("Shadow", go);
-		GameObject panel = Make.Ui("Blocker panel", go);
-		blocker.window = panel.transform;
+		GameObject panel;
+		Blocker blocker = GameScene.Popup<Blocker>("Blocker", canvas, out panel);
 		blocker.level_label = Make.Text("Blocker text", panel);
 		Make.Button("OK", panel, "OK", blocker.Hide);
-		go.SetActive(false);
 		return blocker;
 	}
 
