@@ -35,13 +35,11 @@ public class ContainerSlot : MonoBehaviour, IPointerClickHandler, IBeginDragHand
 
     public bool Highlighted
     {
-        get { return highlight.activeSelf; }
         set { highlight.SetActive(value); }
     }
 
     public bool Visible
     {
-        get { return gameObject.activeSelf; }
         set { gameObject.SetActive(value); }
     }
 

@@ -10,7 +10,6 @@ public class MainMusic : MonoBehaviour
 
     public static float Volume
     {
-        get { return StaticData.Music; }
         set
         {
             StaticData.Music = value;

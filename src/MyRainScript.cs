@@ -8,14 +8,11 @@ public class MyRainScript : MonoBehaviour
     public AudioClip rain_sound;
 
     LoopingAudioSource loop;
-    float rain_intensity;
 
     public float RainIntensity
     {
-        get { return rain_intensity; }
         set
         {
-            rain_intensity = value;
             if (value > 0)
                 loop.Play(value);
             else

@@ -36,7 +36,6 @@ public class Stat
 
     public NiceFillBar ReferedSlider
     {
-        get { return slider; }
         set { slider = value; }
     }
 
