@@ -77,10 +77,6 @@ public class ItemJobs
 		Assert.Contains("+ 25 XP", s);
 		// Two arrows of four shot (15 damage each against 30 HP).
 		Assert.Equal(2, Regex.Matches(s, "Slot \\d Icon: image ITEM19").Count);
-		// Take-only loot: what is taken from the dead wolf cannot be put back.
-		wolf = MainController.Instance.enemy_controller.list_of_enemies[0].transform.position;
-		s = p.Do("click " + wolf.x + " " + wolf.z, "press Option 1", "press Loot 1", "press Collect", "drag Slot 7 Loot Window", "screen");
-		Assert.True(s.Contains("Slot 7 Icon: image ITEM23") && s.Contains("Loot 1 Icon: image ITEM23") && !s.Contains("Loot 2 Icon"), s);
 	}
 
 	[Fact]

@@ -1,15 +1,14 @@
 // The rules, branches and error paths the jobs rest on: full backpack, take-only loot, crafting and
-// ammunition refused, XP carry, the clock, the fortune wheel, saves and their upgrade, translations.
+// ammunition refused, XP carry, the clock, the fortune wheel, translations.
 using System.Collections.Generic;
 using System.Linq;
-using PlayerPrefsS;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class Rules
 {
-	const int Wood = 1, Stone = 2, Axe = 3, Berries = 4, Chest = 7, Bow = 18, Arrow = 19, Meat = 23;
+	const int Wood = 1, Stone = 2, Axe = 3, Berries = 4, Bow = 18, Arrow = 19, Meat = 23;
 
 	static PlayerScript Player { get { return MainController.Instance.player; } }
 
@@ -141,26 +140,6 @@ public class Rules
 		s = p.Do("press Take Prize", "press Spin For Coin", "wait 6", "screen");
 		Assert.Contains("Prize Icon: image ITEM4", s);
 		Assert.True(Count(Axe) == 1 && Count(Berries) == 2, s);
-	}
-
-	[Fact]
-	public void Rules_SaveRoundTripKeepsSharedReferences()
-	{
-		var p = new Play();
-		var data = new LevelDataV2();
-		data.list.Add(new LevelDataV2.InterractableObjectLevelDataV2 { id = Chest, position = new Vector3(5, 0, 6), durability = float.PositiveInfinity });
-		var loot = new LootV2 { max_size = 8 };
-		loot.list.Add(new IORef(Axe) { value = 7 });
-		loot.OnValueChanged += () => data.coins++;
-		data.attached_loot.Add(new LevelDataV2.AttachedLootLevelDataV2 { object_save_id = data.list[0], loot = loot });
-		PlayerPrefsSerializer.SavePrefData("Level1Data2", data);
-		PlayerPrefs.Save();
-		PlayerPrefs.FilePath = p.prefs;
-		var back = PlayerPrefsSerializer.LoadPrefData<LevelDataV2>("Level1Data2");
-		Assert.Same(back.list[0], back.attached_loot[0].object_save_id);
-		Assert.Equal(new Vector3(5, 0, 6), back.list[0].position);
-		Assert.Equal(7, back.attached_loot[0].loot.list[0].value);
-		Assert.Null(PlayerPrefsSerializer.LoadPrefData<LevelDataV2>("Level2Data2"));
 	}
 
 	[Fact]

@@ -49,7 +49,7 @@ public class SceneJobs
 		var p = new Play().Island(1);
 		p.Do("wait 121", "press Tomato", "wait 3", "press Option 1", "wait 3", "press Backpack");
 		Assert.Contains("Slot 1 Icon: image ITEM17", p.Screen());
-		Assert.Contains("error", p.Do("press Tomato"));
+		Assert.Contains("no active object named 'Tomato'", p.Do("press Tomato"));
 		Assert.DoesNotContain("error", p.Do("wait 121", "press Tomato"));
 	}
 
