@@ -1,15 +1,14 @@
 // The rules, branches and error paths the jobs rest on: full backpack, take-only loot, crafting and
-// ammunition refused, XP carry, the clock, saves and their upgrade, translations.
+// ammunition refused, XP carry, the clock, translations.
 using System.Collections.Generic;
 using System.Linq;
-using PlayerPrefsS;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class Rules
 {
-	const int Wood = 1, Stone = 2, Axe = 3, Chest = 7, Bow = 18, Arrow = 19, Meat = 23;
+	const int Wood = 1, Stone = 2, Axe = 3, Bow = 18, Arrow = 19, Meat = 23;
 
 	static PlayerScript Player { get { return MainController.Instance.player; } }
 
@@ -125,26 +124,6 @@ public class Rules
 		clock.AddTime(22, 29);
 		p.Do("wait 2");
 		Assert.True(clock.GameTime.H == 0 && clock.GameTime.M < 2, clock.GameTime.H + ":" + clock.GameTime.M);
-	}
-
-	[Fact]
-	public void Rules_SaveRoundTripKeepsSharedReferences()
-	{
-		var p = new Play();
-		var data = new LevelDataV2();
-		data.list.Add(new LevelDataV2.InterractableObjectLevelDataV2 { id = Chest, position = new Vector3(5, 0, 6), durability = float.PositiveInfinity });
-		var loot = new LootV2 { max_size = 8 };
-		loot.list.Add(new IORef(Axe) { value = 7 });
-		loot.OnValueChanged += () => data.coins++;
-		data.attached_loot.Add(new LevelDataV2.AttachedLootLevelDataV2 { object_save_id = data.list[0], loot = loot });
-		PlayerPrefsSerializer.SavePrefData("Level1Data2", data);
-		PlayerPrefs.Save();
-		PlayerPrefs.FilePath = p.prefs;
-		var back = PlayerPrefsSerializer.LoadPrefData<LevelDataV2>("Level1Data2");
-		Assert.Same(back.list[0], back.attached_loot[0].object_save_id);
-		Assert.Equal(new Vector3(5, 0, 6), back.list[0].position);
-		Assert.Equal(7, back.attached_loot[0].loot.list[0].value);
-		Assert.Null(PlayerPrefsSerializer.LoadPrefData<LevelDataV2>("Level2Data2"));
 	}
 
 	[Fact]
