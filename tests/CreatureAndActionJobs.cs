@@ -26,7 +26,7 @@ public class CreatureAndActionJobs
 		Assert.True(hp < 1, p.last);
 		p.Do("click " + wolf.Position.x + " " + wolf.Position.z, "press Option 1", "wait 6");
 		Assert.True(wolf.Dead);
-		// It bit on between the axe's blows (each plays its one-shot "Damaged" clip).
+		// It bit on between the axe's blows.
 		Assert.True(ItemJobs.Fill(p.Screen(), "HP Bar Fill") < hp - .05f, p.last);
 		// The coward runs at its flight speed (5) when the player comes near; roaming is at 1.5.
 		float fastest = 0;
@@ -94,8 +94,7 @@ public class CreatureAndActionJobs
 		s = p.Screen();
 		Assert.Contains("Prize Popup", s);
 		Assert.DoesNotContain("Prize Count", s);
-		var backpack = MainController.Instance.player.backpack.GetContainer();
-		Assert.True(backpack.Count(x => x.id == 3) == 1 && backpack.Count(x => x.id == 4) == 2, s);
+		Assert.Equal(new[] { 3, 4, 4 }, MainController.Instance.player.backpack.GetContainer().Select(x => x.id));
 	}
 
 	[Fact]

@@ -66,7 +66,7 @@ public class MenuJobs
 		s = p.Do("press Play", "press Island 3", "screen");
 		Assert.Contains("Blocker text: \"Reach level 3 to open island\"", s);
 		Assert.Equal("scene: Menu", s.Split('\n')[0]);
-		// Coins and the cave last played, as a run leaves them, go with the rest of the progress.
+		// The coins and the cave last played go too.
 		StaticData.Coins = 3;
 		StaticData.menu_data.SetLevelTag(1, "A");
 		p.Do("press OK", "press Back", "slide Music slider 0.3", "press Clear progress");

@@ -18,7 +18,7 @@ public class ProgressJobs
 		Assert.Contains("Level Up Text: \"Level 2 reached\"", s);
 		p.Do("press Level Up OK", "wait 1", "press Coins");
 		Assert.Contains("Coin Count: \"3\"", p.Screen());
-		// At the top level (level 20) the ad pays a quarter of the last threshold, 5000.
+		// At the top level the ad pays a quarter of the last threshold.
 		p = new Play();
 		PlayerPrefs.SetInt("XP", 30000);
 		p.Island(1).Do("press XP For Ad");
@@ -150,10 +150,9 @@ public class ProgressJobs
 		Assert.Null(GameObject.Find("Berries"));
 		// A session that starts in the cave is saved too.
 		p.Do("click 14 12", "wait 20");
-		p = p.Restart();
-		p.Do("press Play", "press Island 1", "wait 3", "press Chest", "wait 3", "press Option 1", "wait 1", "press Take All");
-		p = p.Restart();
-		Assert.Contains("Slot 6 Icon: image ITEM22", p.Do("press Play", "press Island 1", "wait 3", "press Backpack", "screen"));
+		p = p.Restart().Island(1);
+		p.Do("press Chest", "wait 3", "press Option 1", "wait 1", "press Take All");
+		Assert.Contains("Slot 6 Icon: image ITEM22", p.Restart().Island(1).Do("press Backpack", "screen"));
 	}
 
 	[Fact]

@@ -27,7 +27,7 @@ public class SceneJobs
 		string s = p.Screen();
 		Assert.Contains("Map Image: image Map1", s);
 		Assert.Contains("Map Icon(Clone): image ITEM8\n  Map Icon(Clone): image player", s);
-		// Dropped from the backpack, the map takes its button with it.
+		// Dropped, the map takes its button with it.
 		p.Do("press Close Map", "wait 1", "press Slot 1", "press Drop", "wait 1");
 		Assert.DoesNotContain("Open Map", p.Screen());
 	}
@@ -64,7 +64,7 @@ public class SceneJobs
 		p.Do("click 10 0", "wait 3");
 		Assert.Equal(player.position.x, cam.position.x, 1);
 		float height = cam.position.y;
-		// A 250-pixel pinch together raises the zoom by 0.1 (the height by 1.5), then holding the fingers still changes nothing.
+		// A 250-pixel pinch adds 0.1 to the zoom (1.5 in height), and no more while held.
 		p.Do("pinch -250");
 		Assert.Equal(height + 1.5f, cam.position.y, 2);
 		float shake = 0;
@@ -109,7 +109,7 @@ public class SceneJobs
 	{
 		var p = new Play().Island(1);
 		var label = GameObject.Find("Cave Label");
-		// Laid out from the start: "Cave" stretches the middle to 2.2, the left piece sits at its edge.
+		// Laid out from the start, as the saved scene is.
 		Assert.Equal(-1.6f, label.transform.Find("_left").localPosition.x, 2);
 		label.GetComponent<Indicator>().SetText("Cave 2");
 		Assert.Equal(2.8f, label.transform.Find("_mid").localScale.x, 2);
