@@ -1,4 +1,5 @@
 // Stand-in for DG.Tweening's shortcut extensions (DOScale, DOFade...) on the targets the scripts tween.
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -6,6 +7,13 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
+        // Tweens one number of the target from its value when the tween starts to endValue.
+        static Tweener To(UnityEngine.Object target, Func<float> get, Action<float> set, float endValue, float duration)
+        {
+            float from = 0f;
+            return DOTween.Add(target, () => from = get(), p => set(from + (endValue - from) * p), duration);
+        }
+
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = Vector3.zero;
@@ -19,24 +27,22 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            float from = 0f;
-            return DOTween.Add(target, () => from = target.localPosition.x, p =>
+            return To(target, () => target.localPosition.x, x =>
             {
                 Vector3 v = target.localPosition;
-                v.x = from + (endValue - from) * p;
+                v.x = x;
                 target.localPosition = v;
-            }, duration);
+            }, endValue, duration);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            float from = 0f;
-            return DOTween.Add(target, () => from = target.localPosition.y, p =>
+            return To(target, () => target.localPosition.y, y =>
             {
                 Vector3 v = target.localPosition;
-                v.y = from + (endValue - from) * p;
+                v.y = y;
                 target.localPosition = v;
-            }, duration);
+            }, endValue, duration);
         }
 
         // LocalAxisAdd: turns by endValue (degrees, any size) around the local axes.
@@ -48,31 +54,27 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
-            float from = 0f;
-            return DOTween.Add(target, () => from = target.color.a, p =>
+            return To(target, () => target.color.a, a =>
             {
                 Color c = target.color;
-                c.a = from + (endValue - from) * p;
+                c.a = a;
                 target.color = c;
-            }, duration);
+            }, endValue, duration);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            float from = 0f;
-            return DOTween.Add(target, () => from = target.alpha, p => target.alpha = from + (endValue - from) * p, duration);
+            return To(target, () => target.alpha, v => target.alpha = v, endValue, duration);
         }
 
         public static Tweener DOFade(this AudioSource target, float endValue, float duration)
         {
-            float from = 0f;
-            return DOTween.Add(target, () => from = target.volume, p => target.volume = from + (endValue - from) * p, duration);
+            return To(target, () => target.volume, v => target.volume = v, endValue, duration);
         }
 
         public static Tweener DOFillAmount(this Image target, float endValue, float duration)
         {
-            float from = 0f;
-            return DOTween.Add(target, () => from = target.fillAmount, p => target.fillAmount = from + (endValue - from) * p, duration);
+            return To(target, () => target.fillAmount, v => target.fillAmount = v, endValue, duration);
         }
 
         // Kills the tweens of this target; with complete, they jump to their end first.
