@@ -93,11 +93,14 @@ public class Enemy : MonoBehaviour, IDamagable, ILootable {
         if (dead)
             return;
 
-        // Whoever hits the creature becomes its target and activates it at once. With
-        // target_miss_time at zero, it drops the chase as soon as the missing timer reaches a full
+        // Whoever hits the creature becomes its target and activates it at once, through the
+        // property so its speed (and a coward's water check) follow. The missing timer starts over;
+        // with target_miss_time at zero, it drops the chase as soon as that timer reaches a full
         // tick.
         object_of_interest = (sender as MonoBehaviour).transform;
-        behaviour_activated = true;
+        if (!behaviour_activated)
+            BehaviourActivated = true;
+        missing_timer = 0;
         target_miss_time = 0;
         TakeDamage(value);
     }

@@ -26,10 +26,10 @@ public class IORef : System.IComparable {
     }
 
     /// <summary>
-    /// Returns true when the ids differ.
+    /// Returns true when the ids match.
     /// </summary>
     public bool Similar(IORef ior2) {
-        return id != ior2.id;
+        return id == ior2.id;
     }
 
     /// <summary>

@@ -39,7 +39,10 @@ public class InteractableObject : MonoBehaviour, IDamagable {
     }
 
     public void TakeDamage(float value) {
-       
+        // An object already at zero HP has died; a further hit before it is gone does nothing.
+        if (current_hp == 0)
+            return;
+
         // HP is clamped to the range 0 to max_hp, so death is detected by exact equality with
         // zero.
         current_hp = Mathf.Clamp(current_hp - value, 0, max_hp);
@@ -47,7 +50,6 @@ public class InteractableObject : MonoBehaviour, IDamagable {
         if (OnDamageTaken != null)
             OnDamageTaken(this);
 
-        // Once HP reaches zero, any further hit lands here again and rebuilds the drop.
         if (current_hp == 0) {
             if (OnDeath != null)
                 OnDeath(this);

@@ -372,8 +372,7 @@ public class MainController : MonoBehaviour
         AddXP(enemy.xp);
     }
     /// <summary>
-    /// Called once per in-game hour. Both checks report the same achievement id, so passing 168
-    /// hours repeats the report made after 120.
+    /// Called once per in-game hour. Past 120 and past 168 hours each reports its own achievement.
     /// </summary>
     void OnHourLeft()
     {
@@ -387,7 +386,7 @@ public class MainController : MonoBehaviour
 
         if (total_hours_this_try > 168 && Social.localUser.authenticated)
         {
-            Social.ReportProgress("ACHIEVEMENT_ID_HOURS", 100,
+            Social.ReportProgress("ACHIEVEMENT_ID_HOURS_168", 100,
                 delegate(bool success) { });
         }
     }
@@ -553,7 +552,7 @@ public class MainController : MonoBehaviour
 
     /// <summary>
     /// Counts down TimeToCatchFish seconds with the bar showing the remaining fraction. Durability
-    /// drops by 1 every frame, so the wear depends on the frame rate.
+    /// drops by 1 every second of it, whatever the frame rate.
     /// </summary>
     IEnumerator crt_Fishing()
     {
@@ -573,7 +572,7 @@ public class MainController : MonoBehaviour
         {
             inter_controller.card.SetValue(timer / time_to_catch, false);
             if (player.EquipedItem.equipable_info.has_durability)
-                player.DecreaseDurability(1);
+                player.DecreaseDurability(Time.deltaTime);
             timer -= Time.deltaTime;
             yield return null;
         }
@@ -581,9 +580,14 @@ public class MainController : MonoBehaviour
         // Picks a random catch: Random.Range with ints excludes the upper bound, so every index is
         // valid, but the array must not be empty.
         InteractableObject fished_id = IOCollection.GetInfo( fishing_results_id[UnityEngine.Random.Range(0, fishing_results_id.Length)]);
-        // The catch is added whether or not the backpack has room.
-        player.backpack.Add(new IORef(fished_id));
-        MessageQueue.Add(new Message("Catched", IOCollection.GetInfo(fished_id.ID).icon));
+        // A catch the backpack has no room for is left at the player's feet.
+        if (player.backpack.Add(new IORef(fished_id)))
+            MessageQueue.Add(new Message("Catched", IOCollection.GetInfo(fished_id.ID).icon));
+        else
+        {
+            MessageQueue.Add(new Message("Inventory full"));
+            IOCollection.Build(new IORef(fished_id), player.transform.position);
+        }
         player.SetDefaultAinmation();
         if (Social.localUser.authenticated)
         {

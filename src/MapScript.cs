@@ -41,8 +41,8 @@ public class MapScript : MonoBehaviour
 
         MainController.Instance.player.backpack.OnAdd += (IORef ior) =>
         {
-            // The flag guards against showing or hiding twice when several maps are added or
-            // removed.
+            // The flag guards against showing twice when several maps are added; the button hides
+            // only when no map is left.
             if (ior.id == map_io.ID && !button_shown)
             {
                 ShowOrHideMap(true);
@@ -51,7 +51,7 @@ public class MapScript : MonoBehaviour
 
         MainController.Instance.player.backpack.OnRemove += (IORef ior) =>
         {
-            if (ior.id == map_io.ID && button_shown)
+            if (ior.id == map_io.ID && button_shown && !MainController.Instance.player.backpack.GetContainer().Contains(new IORef(map_io)))
             {
                 ShowOrHideMap(false);
             }

@@ -318,14 +318,15 @@ public class PlayerScript : MonoBehaviour, IDamagable
     }
 
     /// <summary>
-    /// Applies damage without animation or sound; hunger damage uses this directly. Death is not
-    /// guarded, so repeated hits at or below zero call Death again.
+    /// Applies damage without animation or sound; hunger damage uses this directly. Death comes
+    /// only with the hit that takes hp from above zero, so later hits do not call it again.
     /// </summary>
     private void HiddenDamage(float damage)
     {
+        bool alive = hp.CurrentValue > 0;
         hp.CurrentValue -= damage;
         UpdateHpPopup();
-        if (hp.CurrentValue <= 0)
+        if (alive && hp.CurrentValue <= 0)
         {
             Death();
         }
@@ -378,12 +379,14 @@ public class PlayerScript : MonoBehaviour, IDamagable
         // The target is captured now because target_enemy may change or be cleared before a
         // projectile lands.
         var enemy = target_enemy;
+        // So is the weapon: a swing that breaks it still shoots and hits with it.
+        var weapon = equiped_item;
         anim.SetTrigger("Attack");
         // Hit logic is deferred: ranged weapons run it on projectile arrival, melee runs it at
         // once.
         Action act = new Action(() =>
         {
-            enemy.TakeDamage(EquipedItem.equipable_info.GetDamage(AttackType.ENEMY), this);
+            enemy.TakeDamage(weapon.equipable_info.GetDamage(AttackType.ENEMY), this);
             MainController.Instance.inter_controller.card.SetValue(enemy, false);
             sounds.PlayAction("Attack");
             if (enemy.GetCurrentHP() <= 0)
@@ -409,10 +412,10 @@ public class PlayerScript : MonoBehaviour, IDamagable
         {
             DecreaseDurability();
         }
-        if (equiped_item.equipable_info.UseConsumes)
+        if (weapon.equipable_info.UseConsumes)
         {
             sounds.PlayAction("Arrow");
-            var proj = IOCollection.Create(equiped_item.equipable_info.consumable_item).GetComponent<Projective>();
+            var proj = IOCollection.Create(weapon.equipable_info.consumable_item).GetComponent<Projective>();
             proj.Init(transform.position + Vector3.up, (target_enemy as MonoBehaviour).transform, 15, act);
         }
         else
@@ -429,13 +432,14 @@ public class PlayerScript : MonoBehaviour, IDamagable
             eqiped_item_durability_fill.fillAmount = equiped_item.equipable_info.durability / equiped_item.equipable_info.max_durability;
         }
 
-        // At zero durability the item is swapped for the default first, then removed from the
-        // backpack, because the setter just put it back there.
+        // At zero durability the item is taken off and destroyed here, so the setter does not
+        // return it to the backpack (nor keep it equipped when the backpack is full).
         if (equiped_item.equipable_info.durability <= 0)
         {
             var toDestroy = equiped_item;
+            equiped_item = default_equiped_item;
+            Destroy(toDestroy.gameObject);
             this.EquipedItem = default_equiped_item;
-            backpack.Remove(new IORef(toDestroy));
             anim.SetTrigger("Damaged");
             Sounder.Instance.Play("Craft");
         }

@@ -96,8 +96,9 @@ public class TNT_Effect : MonoBehaviour
             {
                 float distance = Vector3.Distance(transform.position, colliders[i].transform.position);
                 // Distance is measured to the collider's transform rather than its surface, so an
-                // object can lie inside the sphere and still be more than radius away.
-                float coof = 1 - (distance / radius);
+                // object can lie inside the sphere and still be more than radius away: it takes the
+                // far damage.
+                float coof = Mathf.Clamp01(1 - (distance / radius));
 
                 // Damage is interpolated from near to far: with 100 and 10, at half the radius it
                 // is 55, at the centre 100 and at the edge 10.

@@ -19,6 +19,9 @@ public class CreatureAndActionJobs
 		Assert.Equal("Wolf-1 Rabbit-2 Rabbit-3", string.Join(" ", Enemies().Select(e => e.name)));
 		Enemy wolf = Enemies()[0], rabbit = Enemies()[1];
 		Vector3 den = wolf.Position;
+		// Hit from afar, a coward takes its flight speed.
+		Enemies()[2].TakeDamage(1, MainController.Instance.player);
+		Assert.Equal(5, Enemies()[2].GetComponent<UnityEngine.AI.NavMeshAgent>().speed);
 		p.Do("click 2 1", "wait 3", "press Option 1", "wait 2", "press Backpack", "press Slot 1", "press Use", "press Backpack");
 		p.Do("click " + (den.x - 4) + " " + (den.z + 3), "wait 8");
 		Assert.NotEqual(den, wolf.Position);

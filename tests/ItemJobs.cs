@@ -94,5 +94,12 @@ public class ItemJobs
 		Assert.True(Fill(p.Screen(), "HP Bar Fill") < before - .25f, p.last);
 		Assert.DoesNotContain("Card Name: \"TNT\"", p.Do("click 10 -8", "wait 1", "screen"));
 		Assert.Empty(Engine.Errors);
+		// Hit again in the frame it dies, a crate still leaves one charge.
+		var tnt = IOCollection.Build(15, new Vector3(14, 0, -8));
+		p.Do("wait 0.1");
+		tnt.TakeDamage(1);
+		tnt.TakeDamage(1);
+		p.Do("wait 0.1");
+		Assert.Single(Object.FindObjectsOfType<TNT_Effect>());
 	}
 }

@@ -51,6 +51,10 @@ public class ProgressJobs
 		s = p.Screen();
 		Assert.Contains("XP Bar: image - fill 0.7", s);
 		Assert.DoesNotContain("HP Bar Fill", s);
+		// A hit on the dead player does not make it die again: one ad.
+		MainController.Instance.player.TakeDamage(300);
+		MainController.Instance.player.TakeDamage(5);
+		Assert.Equal(2, p.Do("wait 2").Split("Ad shown").Length);
 	}
 
 	[Fact]

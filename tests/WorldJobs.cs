@@ -102,5 +102,13 @@ public class WorldJobs
 		s = p.Do("press Tree 2", "wait 4", "press Option 1", "wait 2", "press Backpack", "screen");
 		Assert.DoesNotContain("Equipped Icon: image ITEM3", s);
 		Assert.DoesNotContain("Slot 1 Icon: image ITEM3", s);
+		// With the backpack full, a breaking tool still leaves the hand and takes nothing with it.
+		Player.backpack.Add(new IORef(3) { value = 1 });
+		p.Do("press Slot 1", "press Use");
+		for (int i = 0; i < 12; i++)
+			Player.backpack.Add(new IORef(2));
+		s = p.Do("press Backpack", "press Tree 3", "wait 4", "press Option 1", "wait 2", "press Backpack", "screen");
+		Assert.DoesNotContain("Equipped Icon: image ITEM3", s);
+		Assert.Equal(12, Player.backpack.GetContainer().FindAll(x => x.id == 2).Count);
 	}
 }
