@@ -232,8 +232,7 @@ static class LevelScenes
         ind.BaseScaleX = 1;
         ind.WidthMultipler = .3f;
         ind.anchor = Indicator.Anchor.mid;
-        // Laid out as the saved scene is, by the editor's OnValidate (after Awake has found the pieces).
-        go.SendMessage("Awake");
+        // Laid out as the saved scene is, by the editor's OnValidate (which runs before Awake).
         go.SendMessage("OnValidate");
     }
 }

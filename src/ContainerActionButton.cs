@@ -10,11 +10,12 @@ public class ContainerActionButton : MonoBehaviour {
     public event Action<ContainerActionButton> OnShow, OnHide;
 
     /// <summary>
-    /// Activates the button child. Hide instead deactivates this whole object, so Show will not
-    /// bring it back after Hide.
+    /// Activates this object and the button child, so Show brings it back after Hide, which
+    /// deactivates this whole object.
     /// </summary>
     public void Show(string text) {
         action_name = text;
+        gameObject.SetActive(true);
         button.gameObject.SetActive(true);
         label.text = Translator.Translate(action_name);
 

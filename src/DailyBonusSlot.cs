@@ -38,6 +38,18 @@ public class DailyBonusSlot : MonoBehaviour
     }
 
     /// <summary>
+    /// Undoes Open when the ad that pays for the chest was not watched, so it can be opened later.
+    /// </summary>
+    public void Close()
+    {
+        opened = false;
+        button.interactable = true;
+        chest_image.sprite = closed_chest_sprite;
+        highlight.SetActive(true);
+        Start();
+    }
+
+    /// <summary>
     /// After the first free chest, unopened slots switch to the ad-paid button.
     /// </summary>
     public void SetADS()

@@ -20,7 +20,8 @@ public class DailyBonusWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// The first chest opened is free; every later one only pays out if a rewarded ad is shown.
+    /// The first chest opened is free; every later one only opens and pays out if a rewarded ad is
+    /// shown.
     /// </summary>
     private void OnOpen(DailyBonusSlot sender)
     {
@@ -33,7 +34,11 @@ public class DailyBonusWindow : MonoBehaviour
             reward_achieved = true;
         }
         else if (!Ads.instance.ShowRewAds())
+        {
+            // Without a watched ad the chest closes again.
+            sender.Close();
             return;
+        }
         bonus_window.Show();
         
         // The reward is picked uniformly at random and added one item at a time, count times.

@@ -55,6 +55,8 @@ public class DeathScreen : MonoBehaviour
             continue_button.transform.localScale = Vector2.one + Vector2.one * (timer / max_time);
             yield return null;
         }
+        // The last step can pass zero, so the button ends at normal size.
+        continue_button.transform.localScale = Vector2.one;
     }
 
     /// <summary>

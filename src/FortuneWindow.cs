@@ -22,6 +22,7 @@ public class FortuneWindow : MonoBehaviour
     public Image won_icon;
     public Text count_label;
     public GameObject count_object;
+    bool spinning;
 
     private void OnEnable()
     {
@@ -36,8 +37,12 @@ public class FortuneWindow : MonoBehaviour
     }
     public void PlayAds()
     {
+        // One spin at a time: a press while the wheel still turns does nothing.
+        if (spinning)
+            return;
         if (!Ads.instance.ShowRewAds())
             return;
+        spinning = true;
         rotation_wheel.localEulerAngles = default_rotation;
         // Each spin adds a random 1000 to 3000 degrees from the reset angle, several full turns
         // before settling.
@@ -46,6 +51,9 @@ public class FortuneWindow : MonoBehaviour
     }
     public void PlayGold()
     {
+        if (spinning)
+            return;
+        spinning = true;
         StaticData.Coins--;
         MainController.Instance.coins.text = StaticData.Coins.ToString() ;
         my_gold.text = StaticData.Coins.ToString();
@@ -58,6 +66,7 @@ public class FortuneWindow : MonoBehaviour
     [ContextMenu("Print")]
     void AfterSpin()
     {
+        spinning = false;
         float degree = rotation_wheel.localEulerAngles.z+90;
         if (degree < 0)
             degree += 360;

@@ -61,6 +61,10 @@ public class HighlightScript : MonoBehaviour
     [ContextMenu("Update color")]
     public void UpdateColor()
     {
+        // Before Draw there is nothing to recolour; after it the new copies replace the pulse list.
+        if (new_materials_and_scale == null)
+            return;
+        new_materials_and_scale.Clear();
         var renderers = gameObject.GetComponentsInChildren<Renderer>();
         foreach (var r in renderers)
         {
@@ -69,8 +73,7 @@ public class HighlightScript : MonoBehaviour
             for (int i = 0; i < r.sharedMaterials.Length; i++)
             {
                 // This copies the materials that are currently assigned, which are already the
-                // highlight copies after Draw, and it appends to the pulse list instead of
-                // replacing it.
+                // highlight copies after Draw.
                 var b = new Material(r.sharedMaterials[i]);
                 b.shader = _highlight;
                 b.name = "Highlight";
@@ -97,6 +100,10 @@ public class HighlightScript : MonoBehaviour
             // stored entry.
             r.sharedMaterials = base_material[r];
         }
+        // The highlight copies are no longer shown, so they go, and Update stops touching them.
+        foreach (var a in new_materials_and_scale)
+            Destroy(a.Key);
+        new_materials_and_scale.Clear();
     }
 
     private void Update()

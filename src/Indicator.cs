@@ -29,6 +29,9 @@ public class Indicator : MonoBehaviour
 
     void OnValidate()
     {
+        // In the editor this runs before Awake, so the pieces are found here first.
+        if (textM == null)
+            Awake();
         textM.text = Text;
         // For example BaseScaleX 1, WidthMultipler 0.5 and 6 characters give a mid scale of 4.
         mid.localScale = new Vector3(BaseScaleX + WidthMultipler * Text.Length, mid.localScale.y, mid.localScale.z);
@@ -60,7 +63,7 @@ public class Indicator : MonoBehaviour
         else if(anchor == Anchor.right)
         {
             textM.anchor = TextAnchor.MiddleRight;
-            textM.transform.localPosition = new Vector2(-left.GetComponent<Renderer>().bounds.size.x, 0) + TextOffset;
+            textM.transform.localPosition = new Vector2(-right.GetComponent<Renderer>().bounds.size.x, 0) + TextOffset;
             right.localPosition = new Vector3(-right.GetComponent<Renderer>().bounds.size.x / 2,
                 right.localPosition.y, right.localPosition.z);
             mid.position = new Vector3(right.position.x- mid.GetComponent<Renderer>().bounds.size.x / 2 - right.GetComponent<Renderer>().bounds.size.x / 2,

@@ -36,7 +36,8 @@ public class LoopingAudioSource {
       float newVolume = Mathf.Lerp(AudioSource.volume, TargetVolume, Time.deltaTime);
       AudioSource.volume = newVolume;
 
-      if (newVolume == 0) {
+      // The lerp only nears zero, so a fade to silence stops once it cannot be heard.
+      if (TargetVolume == 0 && newVolume < 0.001f) {
         AudioSource.Stop();
       }
     }

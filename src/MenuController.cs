@@ -36,8 +36,8 @@ public class MenuController : MonoBehaviour
 	{
 		StaticData.LoadMenuData();
 
-		// The value loaded from menu data is overwritten here, so levels above 2 stay locked.
-		StaticData.HigestLevel = 2;
+		// Levels up to 2 are open from the start; a higher level saved in the menu data stays open.
+		StaticData.HigestLevel = Mathf.Max(StaticData.menu_data.HigestOpenedLevel, 2);
 
 		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
 

@@ -11,6 +11,9 @@ public class PopupWindow : MonoBehaviour
     public void Show()
     {
         shadow.color = new Color(0,0,0,0);
+        // A hide still running is killed, so its end does not deactivate the popup.
+        shadow.DOKill();
+        window.DOKill();
         // Multiplying by zero collapses the window, so it grows from nothing.
         window.localScale *= 0;
         gameObject.SetActive(true);
@@ -24,6 +27,6 @@ public class PopupWindow : MonoBehaviour
     public void Hide()
     {
         shadow.DOFade(0, 0.5f).SetUpdate(true);
-        window.DOScale(Vector3.one, 0).SetUpdate(true).OnComplete(() => gameObject.SetActive(false));
+        window.DOScale(Vector3.zero, 0.5f).SetUpdate(true).OnComplete(() => gameObject.SetActive(false));
     }
 }

@@ -45,7 +45,7 @@ public class Scaler : MonoBehaviour
 		float cameraSize = cam.orthographicSize * 2;
 		Vector2 cameraWorldSize = new Vector2(cameraRatio * cameraSize, cameraSize);
 
-		transform.localScale = new Vector3(FillWidth ? cameraWorldSize.x / obj_scale.x : 1, FillHeight ? cameraWorldSize.y / obj_scale.y : 1, s.z);
+		transform.localScale = new Vector3(FillWidth ? cameraWorldSize.x / obj_scale.x : s.x, FillHeight ? cameraWorldSize.y / obj_scale.y : s.y, s.z);
 	}
 
 	public void Fill(bool fillWidth, bool fillHeight)

@@ -8,8 +8,9 @@ public class SimpleHideShowAnimation : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
-        // The scale is forced to zero first so the tween always starts from nothing, even if a
-        // hide was still running.
+        // The scale is forced to zero first so the tween always starts from nothing, and a hide
+        // still running is killed so its end does not deactivate the object.
+        transform.DOKill();
         transform.localScale = Vector3.zero;
 
         transform.DOScale(1, show_time);

@@ -46,12 +46,13 @@ public class SpecialMenu : MonoBehaviour {
         
         if (music != null)
         {
+            music.DOKill();
             music.Play();
             music.DOFade(1f, time_to_show).SetUpdate(true);
         }
 
         // Kill running tweens first so a Hide still in progress cannot finish afterwards and
-        // deactivate the menu.
+        // deactivate the menu (or stop its music).
         back.DOKill();
         window.DOKill();
 
@@ -70,6 +71,9 @@ public class SpecialMenu : MonoBehaviour {
     public void Hide()
     {
         _shown = false;
+        // Likewise an opening still in progress stops here, and its AfterShowAction with it.
+        back.DOKill();
+        window.DOKill();
         if (music != null)
             music.DOFade(0f, 0.5f).SetUpdate(true).OnComplete(() => {
                 music.Stop();

@@ -221,13 +221,15 @@ public class WindowController : MonoBehaviour
                 create_position.x = Mathf.Round(create_position.x);
                 create_position.z = Mathf.Round(create_position.z);
                 // Placing is deferred: the action is stored and only runs when Drop is called,
-                // after the player reaches the spot. A later drag replaces any pending action.
+                // after the player reaches the spot. A later drag replaces any pending action; the
+                // item is kept here, so a later drag that places nothing does not change it.
+                IORef dropping_io_ref = dragging_io_ref;
                 drop_action = new Action(() =>
                 {
-                    IOCollection.Build(dragging_io_ref, create_position);
+                    IOCollection.Build(dropping_io_ref, create_position);
                     if (DroppingItem.is_building) Sounder.Instance.Play("Build");
                     else MainController.Instance.player.sounds.PlayAction("PickUp");
-                    selected_container.Remove(dragging_io_ref);
+                    selected_container.Remove(dropping_io_ref);
                     DroppingItem = null;
                 });
                 MainController.Instance.Drop(create_position);

@@ -111,7 +111,13 @@ public class CreatureAndActionJobs
 		// Only the chests still closed ask for an ad.
 		Assert.DoesNotContain("Bonus Chest 1 For Ad", s);
 		Assert.Contains("Bonus Chest 2 For Ad", s);
-		Assert.Contains("Ad shown: rewardedVideo", p.Do("press Take Bonus", "press Bonus Chest 2"));
+		// With no ad to be had, the chest stays closed for later.
+		var ready = typeof(UnityEngine.Advertisements.Advertisement).GetProperty("isInitialized");
+		ready.SetValue(null, false);
+		s = p.Do("press Take Bonus", "press Bonus Chest 2", "screen");
+		ready.SetValue(null, true);
+		Assert.Contains("Bonus Chest 2 Image: image ITEM7", s);
+		Assert.Contains("Ad shown: rewardedVideo", p.Do("press Bonus Chest 2"));
 		p = p.Restart();
 		Assert.DoesNotContain("Daily Bonus", p.Do("press Play", "press Island 1", "wait 3", "screen"));
 	}

@@ -66,6 +66,10 @@ public class ItemJobs
 		Assert.Contains("Slot 1 Icon: image ITEM11", p.Do("drag Loot 5 Backpack Window", "wait 1", "drag Slot 1 25 5", "wait 5", "drag Slot 1 3 3", "wait 5", "screen"));
 		Assert.DoesNotContain("Slot 1 Icon", p.Do("drag Slot 1 6 6", "wait 6", "screen"));
 		Assert.Contains("Card Name: \"Bed\"", p.Do("click 6 6", "wait 2", "screen"));
+		// A drag that places nothing on the way does not change what the first one builds.
+		p.Do("press Stone", "wait 4", "press Option 1", "wait 2", "press Workbench", "wait 4", "press Option 2", "wait 2");
+		p.Do("drag Slot 2 -6 -6", "drag Slot 1 25 5", "wait 12");
+		Assert.Contains("Card Name: \"Workbench\"", p.Do("click -6 -6", "wait 2", "screen"));
 	}
 
 	[Fact]

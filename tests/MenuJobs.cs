@@ -15,6 +15,11 @@ public class MenuJobs
 		Assert.Contains("Lock 3", s);
 		Assert.DoesNotContain("Lock 2", s);
 		Assert.Contains("Ad shown: video", p.Do("wait 4"));
+		// A higher island saved in the menu data stays open.
+		StaticData.menu_data.HigestOpenedLevel = 3;
+		PlayerPrefsS.PlayerPrefsSerializer.SavePrefData("MenuData", StaticData.menu_data);
+		PlayerPrefs.Save();
+		Assert.DoesNotContain("Lock 3", new Play(p.prefs).Do("press Play", "screen"));
 	}
 
 	[Fact]

@@ -30,6 +30,9 @@ public class SceneJobs
 		// Dropped, the map takes its button with it.
 		p.Do("press Close Map", "wait 1", "press Slot 1", "press Drop", "wait 1");
 		Assert.DoesNotContain("Open Map", p.Screen());
+		// Picked up again while its button is still shrinking, the map keeps the button.
+		p.Do("press ITEM20", "wait 2", "press Option 1", "wait 2", "press Slot 1", "press Drop", "press ITEM20", "press Option 1", "wait 2");
+		Assert.Contains("Open Map", p.Screen());
 	}
 
 	[Fact]
@@ -83,6 +86,11 @@ public class SceneJobs
 		float half = cam.orthographicSize, width = 2 * half * cam.aspect;
 		Assert.Equal(2 * half, GameObject.Find("Sky").GetComponent<Renderer>().bounds.size.y, 2);
 		Assert.Equal(width, GameObject.Find("Sea").GetComponent<Renderer>().bounds.size.x, 2);
+		// Filled in width only, the sea keeps its height.
+		Transform sea = GameObject.Find("Sea").transform;
+		sea.localScale = new Vector3(1, .5f, 1);
+		sea.GetComponent<Scaler>().Fill();
+		Assert.Equal(.5f, sea.localScale.y);
 		Assert.Equal(half - 1.5f, GameObject.Find("Sun").transform.position.y, 2);
 		float x = cam.transform.position.x;
 		p.Do("swipe -300");
