@@ -226,6 +226,9 @@ public class WindowController : MonoBehaviour
                 IORef dropping_io_ref = dragging_io_ref;
                 drop_action = new Action(() =>
                 {
+                    // An item moved to another window meanwhile is not there to build any more.
+                    if (!selected_container.GetContainer().Contains(dropping_io_ref))
+                        return;
                     IOCollection.Build(dropping_io_ref, create_position);
                     if (DroppingItem.is_building) Sounder.Instance.Play("Build");
                     else MainController.Instance.player.sounds.PlayAction("PickUp");

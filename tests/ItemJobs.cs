@@ -70,6 +70,9 @@ public class ItemJobs
 		p.Do("press Stone", "wait 4", "press Option 1", "wait 2", "press Workbench", "wait 4", "press Option 2", "wait 2");
 		p.Do("drag Slot 2 -6 -6", "drag Slot 1 25 5", "wait 12");
 		Assert.Contains("Card Name: \"Workbench\"", p.Do("click -6 -6", "wait 2", "screen"));
+		// Moved into the chest on the way, the stone is not built as well.
+		p.Do("click -4 -3", "wait 4", "press Option 1", "wait 1", "drag Slot 1 8 8", "drag Slot 1 Loot Window", "wait 14");
+		Assert.DoesNotContain(Object.FindObjectsOfType<InteractableObject>(), io => io.name == "ITEM2");
 	}
 
 	[Fact]
