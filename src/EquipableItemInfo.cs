@@ -24,22 +24,22 @@ public class EquipableItemInfo {
     public UnityEngine.Vector3 in_hand_position, in_hand_rotation;
 
     /// <summary>
-    /// Every attack type starts at damage 2, except FISHING, which starts at 0.
+    /// Every attack type starts at the base damage, except FISHING, which starts at 0.
     /// </summary>
     public EquipableItemInfo() {
         damage_values = new List<AttackTypeValue>();
         AttackType[] at = Enum.GetValues(typeof(AttackType)).Cast<AttackType>().ToArray();
         for (int i = 0; i < at.Length; i++)
-            damage_values.Add(new AttackTypeValue() { type = at[i], value = 2 });
+            damage_values.Add(new AttackTypeValue() { type = at[i], value = DefaultValues.BaseDamage });
 
         damage_values.First(x => x.type == AttackType.FISHING).value = 0;
     }
 
     public bool UseConsumes { get { return consumable_item != 0; } }
     /// <summary>
-    /// Any range over 2 counts as a ranged weapon.
+    /// Any range over the melee range counts as a ranged weapon.
     /// </summary>
-    public bool Ranged { get { return effective_range > 2; } }
+    public bool Ranged { get { return effective_range > DefaultValues.MeleeRange; } }
     /// <summary>
     /// Throws if the type has no entry; the constructor fills every enum value.
     /// </summary>

@@ -39,7 +39,7 @@ public class MenuController : MonoBehaviour
 		// Levels up to 2 are open from the start; a higher level saved in the menu data stays open.
 		StaticData.HigestLevel = Mathf.Max(StaticData.menu_data.HigestOpenedLevel, 2);
 
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		if(!Translator.Loaded)
 			Translator.Init(Language);

@@ -106,7 +106,7 @@ public static class StaticData
 		PlayerPrefs.SetInt("XP", MainController.Instance.total_xp);
         // Marks the save format as version 2, which Load uses to decide whether to read the Data2
         // record.
-        PlayerPrefs.SetInt("version", 2);
+        PlayerPrefs.SetInt("version", DefaultValues.SaveDataCodeVersion);
 
         PlayerPrefs.Save();
 	}
