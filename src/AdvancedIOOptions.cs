@@ -24,12 +24,12 @@ public class AdvancedOption
             // before the option is created.
             if (method == null)
             {
-                method = new System.Action(() =>
+                method = () =>
                 {
                     // GetMethod returns null for an unknown name, so invoking it throws
                     // NullReferenceException.
                     AdvancedIOOptions.GetMethod(MethodName).Invoke(target);
-                });
+                };
             }
 
             return method;
@@ -105,8 +105,8 @@ public class AdvancedIOOptions : MonoBehaviour
         StaticData.LevelTag = cave.level_tag;
         // Scene name is "Level" + level id + cave tag, for example level 2 and tag "A" give
         // "Level2A".
-        AsyncOperation ao = SceneManager.LoadSceneAsync("Level" + StaticData.LevelID.ToString() + cave.level_tag);
-        StaticData.Entrance = obj.GetComponent<Cave_effect>().entrance;
+        SceneManager.LoadSceneAsync("Level" + StaticData.LevelID.ToString() + cave.level_tag);
+        StaticData.Entrance = cave.entrance;
     }
 
     static void Sleep(InteractableObject obj)

@@ -44,8 +44,7 @@ public class BackScript : MonoBehaviour
 			background.transform.localScale = new Vector3(scaleDeltas.x, scaleDeltas.y, 1f);
 		}
 
-		Vector3 pos = Vector3.zero;
-		backs[0].transform.position = pos;
+		backs[0].transform.position = Vector3.zero;
 
 		for (int i = 1; i < backs.Length; i++)
 		{

@@ -39,8 +39,8 @@ public class CameraZoom : MonoBehaviour {
                 return;
             }
             else {
-                float this_frame_distance = Vector2.Distance(Input.touches[0].position, Input.touches[1].position), dif;
-                dif = (prev_frame_distance - this_frame_distance)/2500;
+                float this_frame_distance = Vector2.Distance(Input.touches[0].position, Input.touches[1].position);
+                float dif = (prev_frame_distance - this_frame_distance)/2500;
                 prev_frame_distance = this_frame_distance;
                 if (dif != 0)
                     zoom_value = Mathf.Clamp(zoom_value + dif, 0, 1);

@@ -21,7 +21,7 @@ public class DailyBonusSlot : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        DG.Tweening.ShortcutExtensions.DOScale(chest, 1.25f, 1).SetLoops(-1, LoopType.Yoyo);
+        chest.DOScale(1.25f, 1).SetLoops(-1, LoopType.Yoyo);
     }
     public void Open()
     {

@@ -51,7 +51,7 @@ public class DeathScreen : MonoBehaviour
         continue_button.transform.localScale = Vector2.one * 2;
         while (timer > 0)
         {
-            timer -= Time.unscaledDeltaTime;;
+            timer -= Time.unscaledDeltaTime;
             continue_button.transform.localScale = Vector2.one + Vector2.one * (timer / max_time);
             yield return null;
         }

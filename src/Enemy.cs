@@ -184,14 +184,9 @@ public class Enemy : MonoBehaviour, IDamagable, ILootable {
         // While escaping water, keep the zone point chosen by the water check instead of the
         // mirrored flee point.
         if (!anti_water_flag) {
-            Vector3 v;
-
-            v = new Vector3();
             // Flee point mirrors the target through the creature: at (0,0,0) with the target at
             // (2,0,1), it runs toward (-2,0,-1).
-            v = Position  + (Position - object_of_interest.position);
-
-            motion_target = v;
+            motion_target = Position  + (Position - object_of_interest.position);
         }
 
         agent.SetDestination(motion_target);

@@ -19,8 +19,7 @@ public class GardenBed : MonoBehaviour
         if (timer < time_to_grow)
             return;
 
-        var tomato = IOCollection.Create(product.ID);
-        var io = tomato.GetComponent<InteractableObject>();
+        var io = IOCollection.Create(product.ID);
         // Taking the product away is what lets the bed grow again.
         io.OnDestroyed += OnHarvest;
         io.transform.position = transform.position;

@@ -50,13 +50,11 @@ public class InteractionController : MonoBehaviour
         // as options.
         for (int i = 0; i < options.Length; i++)
         {
-            // A fresh copy per iteration so each listener captures its own index.
-            int index = i;
-            list.Add(buttons[index]);
-            list[index].icon.sprite = options[index].Icon;
+            list.Add(buttons[i]);
+            list[i].icon.sprite = options[i].Icon;
             Button.ButtonClickedEvent bce = new Button.ButtonClickedEvent();
             // Taken out of the option before the lambda so the click runs the Method resolved now.
-            System.Action method = options[index].Method;
+            System.Action method = options[i].Method;
             bce.AddListener(() =>
             {
                 method();
@@ -64,7 +62,7 @@ public class InteractionController : MonoBehaviour
             });
 
             // Replacing onClick drops listeners from an earlier Show.
-            list[index].ButtonScript.onClick = bce;
+            list[i].ButtonScript.onClick = bce;
         }
 
         crt_show_buttons = StartCoroutine(ShowButtons(list, click_obj));
@@ -122,10 +120,9 @@ public class InteractionController : MonoBehaviour
         // 250.
         buttons_parent.sizeDelta = new Vector2(buttons.Count * button_width + buttons_parent.GetComponent<HorizontalLayoutGroup>().spacing, buttons_parent.sizeDelta.y);
 
-        Vector2 anc_point = viewportPoint;
         // Anchors to the object's viewport position so the panel appears next to it.
-        buttons_parent.anchorMin = anc_point;
-        buttons_parent.anchorMax = anc_point;
+        buttons_parent.anchorMin = viewportPoint;
+        buttons_parent.anchorMax = viewportPoint;
 
         RectTransform scaler = buttons_parent;
         // Pivot pushed outward from center so the panel grows toward the screen middle; x 0.8

@@ -528,7 +528,6 @@ public class MainController : MonoBehaviour
     {
         inter_controller.ShowCard(io, io.icon, io.io_name);
         player.LookAt(io.transform);
-        int io_id = io.ID;
         // The first hit waits a frame, so crt_process holds this coroutine when a hit stops it.
         yield return null;
         // A destroyed Unity object compares equal to null, which ends the loop. io is destroyed by
@@ -750,14 +749,13 @@ public class MainController : MonoBehaviour
     {
         for (int i = 0; i < parent.childCount; i++)
         {
-            var comp = parent.GetChild(i).GetComponent<InteractableObject>();
-            if (comp == null)
+            var io = parent.GetChild(i).GetComponent<InteractableObject>();
+            if (io == null)
             {
                  DestroyDestroyedObjectsRecursivly(ref iterator, parent.GetChild(i), io_level_data_list, io_loot_list, ref loot_indexator);
             }
             else
             {
-                var io = parent.GetChild(i).GetComponent<InteractableObject>();
                 // Copies the index so each handler marks its own entry, not the last value of
                 // iterator.
                 int iter = iterator;

@@ -91,8 +91,7 @@ public class MenuController : MonoBehaviour
         StaticData.LevelTag = StaticData.menu_data.GetLevelTag(level);
 		StaticData.Entrance = 0;
 		// The level scene name is the level key with no data suffix, for example "Level3B".
-		AsyncOperation opetation = SceneManager.LoadSceneAsync(StaticData.GetLevelKey(string.Empty, StaticData.LevelTag));
-		loading.Show(opetation);
+		loading.Show(SceneManager.LoadSceneAsync(StaticData.GetLevelKey(string.Empty, StaticData.LevelTag)));
 	}
 
 	void OnBackClick()

@@ -71,7 +71,7 @@ public class PlayerContainer : Container, IMenuWithOptionalButtons
         action_button1.Hide();
         action_button2.Hide();
 
-        InteractableObject io = IOCollection.GetInfo((int)slot.io);
+        InteractableObject io = IOCollection.GetInfo(slot.io);
         // Buildings cannot be dropped, so they get no Drop button.
         if (!io.is_building)
         {
@@ -110,7 +110,7 @@ public class PlayerContainer : Container, IMenuWithOptionalButtons
     {
         HideButtons();
         Remove(io_id);
-        InteractableObject obj = IOCollection.Build(io_id, owner.position);
+        IOCollection.Build(io_id, owner.position);
         Sort();
     }
     /// <summary>
@@ -129,7 +129,7 @@ public class PlayerContainer : Container, IMenuWithOptionalButtons
     {
         HideButtons();
         Remove(io_id);
-        InteractableObject item = IOCollection.GetInfo((int)io_id);
+        InteractableObject item = IOCollection.GetInfo(io_id);
         MainController.Instance.player.Consume(item);
         Sounder.Instance.Play("PlayerEating");
         Sort();

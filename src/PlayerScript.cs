@@ -118,8 +118,7 @@ public class PlayerScript : MonoBehaviour, IDamagable
 
                 // The world copy of the previous item is destroyed because the backpack keeps only
                 // the reference.
-                var equipped_go = equiped_item.gameObject;
-                Destroy(equipped_go.gameObject);
+                Destroy(equiped_item.gameObject);
                 equiped_item.is_selectable = true;
             }
 
@@ -383,7 +382,7 @@ public class PlayerScript : MonoBehaviour, IDamagable
         anim.SetTrigger("Attack");
         // Hit logic is deferred: ranged weapons run it on projectile arrival, melee runs it at
         // once.
-        Action act = new Action(() =>
+        Action act = () =>
         {
             enemy.TakeDamage(weapon.equipable_info.GetDamage(AttackType.ENEMY), this);
             MainController.Instance.inter_controller.card.SetValue(enemy, false);
@@ -404,7 +403,7 @@ public class PlayerScript : MonoBehaviour, IDamagable
                     }
                 }
             }
-        });
+        };
         // Durability drops on the swing, not on the hit, so a missed projectile still wears the
         // weapon.
         if (equiped_item.equipable_info.has_durability)

@@ -74,8 +74,6 @@ public class SpawnZone : MonoBehaviour {
 
         Bounds rndZone = spawn_zone[UnityEngine.Random.Range(0, spawn_zone.Length)];
 
-        Vector3 rnd_vec = new Vector3(UnityEngine.Random.Range(rndZone.min.x, rndZone.max.x), heigth, UnityEngine.Random.Range(rndZone.min.z, rndZone.max.z));
-
-        return rnd_vec;
+        return new Vector3(UnityEngine.Random.Range(rndZone.min.x, rndZone.max.x), heigth, UnityEngine.Random.Range(rndZone.min.z, rndZone.max.z));
     }
 }

@@ -85,8 +85,6 @@ public class TNT_Effect : MonoBehaviour
         exp.transform.position = transform.position;
         exploding = false;
 
-        var collider = GetComponent<Collider>();
-
         var colliders = Physics.OverlapSphere(transform.position, radius);
 
         for (int i = 0; i < colliders.Length; i ++)

@@ -36,7 +36,7 @@ public class TreeLoader : MonoBehaviour
         // disturbed while the saved IDs are being read.
         for (int i = 0; i< to_destroy.Count; i ++)
         {
-            Destroy(to_destroy[i].gameObject);
+            Destroy(to_destroy[i]);
         }
 
         foreach (var item in all_trees)

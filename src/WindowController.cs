@@ -161,7 +161,7 @@ public class WindowController : MonoBehaviour
                 vec.z = Mathf.Round(vec.z);
                 dragging_copy_world.position = hit.point;
                 var collider = dragging_copy_world.GetComponent<Collider>();
-                Vector3 size = collider == null ? Vector3.one * .9f : dragging_copy_world.GetComponent<Collider>().bounds.size * .9f;
+                Vector3 size = collider == null ? Vector3.one * .9f : collider.bounds.size * .9f;
                 // Box height is taken from the depth, so a 2x1x3 collider checks 1.8 wide and 2.7
                 // tall and deep.
                 size.y = size.z;
@@ -224,7 +224,7 @@ public class WindowController : MonoBehaviour
                 // after the player reaches the spot. A later drag replaces any pending action; the
                 // item is kept here, so a later drag that places nothing does not change it.
                 IORef dropping_io_ref = dragging_io_ref;
-                drop_action = new Action(() =>
+                drop_action = () =>
                 {
                     // An item moved to another window meanwhile is not there to build any more.
                     if (!selected_container.GetContainer().Contains(dropping_io_ref))
@@ -234,7 +234,7 @@ public class WindowController : MonoBehaviour
                     else MainController.Instance.player.sounds.PlayAction("PickUp");
                     selected_container.Remove(dropping_io_ref);
                     DroppingItem = null;
-                });
+                };
                 MainController.Instance.Drop(create_position);
             }
             Destroy(dragging_copy_world.gameObject);
