@@ -72,7 +72,7 @@ public class Enemy : MonoBehaviour, IDamagable, ILootable {
         
         EventTrigger.Entry entry = new EventTrigger.Entry();
         entry.eventID = EventTriggerType.PointerClick;
-        entry.callback.AddListener((bed)=> { MainController.Instance.EnemyClick(this); });
+        entry.callback.AddListener((data)=> { MainController.Instance.EnemyClick(this); });
         et.triggers.Add(entry);
 
 

@@ -43,15 +43,15 @@ public class HighlightScript : MonoBehaviour
             List<Material> mats = new List<Material>();
             for (int i = 0; i < r.sharedMaterials.Length; i ++)
             {
-                var b = new Material(r.sharedMaterials[i]);
-                b.shader = _highlight;
-                b.name = "Highlight";
-                b.SetColor("_OutlineColor", my_color);
-                b.SetFloat("_Outline", min_value/1000f);
+                var copy = new Material(r.sharedMaterials[i]);
+                copy.shader = _highlight;
+                copy.name = "Highlight";
+                copy.SetColor("_OutlineColor", my_color);
+                copy.SetFloat("_Outline", min_value/1000f);
                 // The smallest world-scale axis is stored per material so the outline keeps a
                 // similar on-screen width on scaled objects.
-                new_materials_and_scale.Add(new KeyValuePair<Material, float>(b,Mathf.Min(r.transform.lossyScale.x,r.transform.lossyScale.y, r.transform.lossyScale.z)));
-                mats.Add(b);
+                new_materials_and_scale.Add(new KeyValuePair<Material, float>(copy,Mathf.Min(r.transform.lossyScale.x,r.transform.lossyScale.y, r.transform.lossyScale.z)));
+                mats.Add(copy);
             }
             r.sharedMaterials = mats.ToArray();
         }
@@ -74,13 +74,13 @@ public class HighlightScript : MonoBehaviour
             {
                 // This copies the materials that are currently assigned, which are already the
                 // highlight copies after Draw.
-                var b = new Material(r.sharedMaterials[i]);
-                b.shader = _highlight;
-                b.name = "Highlight";
-                b.SetColor("_OutlineColor", my_color);
-                b.SetFloat("_Outline", min_value / 1000f);
-                new_materials_and_scale.Add(new KeyValuePair<Material, float>(b, Mathf.Min(r.transform.lossyScale.x, r.transform.lossyScale.y, r.transform.lossyScale.z)));
-                mats.Add(b);
+                var copy = new Material(r.sharedMaterials[i]);
+                copy.shader = _highlight;
+                copy.name = "Highlight";
+                copy.SetColor("_OutlineColor", my_color);
+                copy.SetFloat("_Outline", min_value / 1000f);
+                new_materials_and_scale.Add(new KeyValuePair<Material, float>(copy, Mathf.Min(r.transform.lossyScale.x, r.transform.lossyScale.y, r.transform.lossyScale.z)));
+                mats.Add(copy);
             }
             r.sharedMaterials = mats.ToArray();
         }
@@ -101,8 +101,8 @@ public class HighlightScript : MonoBehaviour
             r.sharedMaterials = base_material[r];
         }
         // The highlight copies are no longer shown, so they go, and Update stops touching them.
-        foreach (var a in new_materials_and_scale)
-            Destroy(a.Key);
+        foreach (var pair in new_materials_and_scale)
+            Destroy(pair.Key);
         new_materials_and_scale.Clear();
     }
 
@@ -120,9 +120,9 @@ public class HighlightScript : MonoBehaviour
         // seconds.
         float v = Mathf.PingPong(Time.time / anti_speed, max - min);
         
-        foreach (var a in new_materials_and_scale)
+        foreach (var pair in new_materials_and_scale)
         {
-            a.Key.SetFloat("_Outline",(v + min) * a.Value);
+            pair.Key.SetFloat("_Outline",(v + min) * pair.Value);
         }
     }
 }

@@ -91,9 +91,9 @@ public class Indicator : MonoBehaviour
         OnValidate();
     }
 
-    void SetOrderAndLayer(Renderer obj, int l, int o)
+    void SetOrderAndLayer(Renderer obj, int layer, int order)
     {
-        obj.sortingOrder = o;
-        obj.sortingLayerID = l;
+        obj.sortingOrder = order;
+        obj.sortingLayerID = layer;
     }
 }

@@ -34,7 +34,7 @@ public class InteractableObject : MonoBehaviour, IDamagable {
         EventTrigger et = GetComponent<EventTrigger>();
         EventTrigger.Entry entry = new EventTrigger.Entry();
         entry.eventID = EventTriggerType.PointerClick;
-        entry.callback.AddListener(bed => MainController.Instance.IOClick(this));
+        entry.callback.AddListener(data => MainController.Instance.IOClick(this));
         et.triggers.Add(entry);
     }
 
@@ -56,19 +56,19 @@ public class InteractableObject : MonoBehaviour, IDamagable {
 
             // This is the same list as drop_info, so container items are appended to it
             // permanently.
-            List<IORef> dig = drop_info.list;
+            List<IORef> drops = drop_info.list;
 
             if (IsContainer) {
 
                 foreach(IORef ioref in loot_info.list) {
                     InteractableObject io = IOCollection.GetInfo(ioref);
                     // Building items from the container are not scattered on the ground.
-                    if (!io.is_building) dig.Add(ioref);
+                    if (!io.is_building) drops.Add(ioref);
                 }
             }
 
-            for(int i = 0; i < dig.Count; i++)
-                IOCollection.Build(dig[i], transform.position + Aux.RndXZCircle(1));
+            for(int i = 0; i < drops.Count; i++)
+                IOCollection.Build(drops[i], transform.position + Aux.RndXZCircle(1));
         }
     }
 

@@ -62,29 +62,29 @@ public class LootableContainer : Container, IMenuWithOptionalButtons
     /// <summary>
     /// Take-only loot refuses any item placed back into it.
     /// </summary>
-    public override bool Add(IORef id)
+    public override bool Add(IORef io)
     {
         if (ovner.only_get)
             return false;
-        bool result = base.Add(id);
+        bool result = base.Add(io);
         if (result)
-            ovner.Add(id);
+            ovner.Add(io);
         return result;
     }
 
-    public override bool Add(IORef[] id)
+    public override bool Add(IORef[] ios)
     {
         if (ovner.only_get)
             return false;
-        bool result = base.Add(id);
+        bool result = base.Add(ios);
         if (result)
-            ovner.AddRange(id);
+            ovner.AddRange(ios);
         return result;
     }
-    public override void Remove(IORef id)
+    public override void Remove(IORef io)
     {
-        ovner.Remove(id);
-        base.Remove(id);
+        ovner.Remove(io);
+        base.Remove(io);
         // Take-only loot shrinks by one slot per item taken and hides the last slot, keeping slots
         // and capacity equal.
         if (ovner.only_get)
@@ -94,10 +94,10 @@ public class LootableContainer : Container, IMenuWithOptionalButtons
             slots[max_size].Visible = false;
         }
     }
-    public override void Remove(IORef[] id)
+    public override void Remove(IORef[] ios)
     {
-        foreach (IORef iORef in id)
-                Remove(iORef);
+        foreach (IORef io in ios)
+                Remove(io);
     }
 
     public void Drop()
@@ -115,9 +115,9 @@ public class LootableContainer : Container, IMenuWithOptionalButtons
         base.Add(ids);
     }
 
-    protected override void SetButton(int index, IORef io_id)
+    protected override void SetButton(int index, IORef io)
     {
-        slots[index].Set(io_id);
+        slots[index].Set(io);
     }
 
     public override void OnSlotClick(ContainerSlot slot)

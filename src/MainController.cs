@@ -161,12 +161,12 @@ public class MainController : MonoBehaviour
 
     RaycastHit MouseRaycast()
     {
-        RaycastHit p;
+        RaycastHit hit;
         Ray ray = main_camera.ScreenPointToRay(Input.mousePosition);
         // The hit is left at its default when the ray hits nothing, so callers must check the
         // collider before using it.
-        Physics.Raycast(ray, out p, float.PositiveInfinity, path_serch_layer_allowed);
-        return p;
+        Physics.Raycast(ray, out hit, float.PositiveInfinity, path_serch_layer_allowed);
+        return hit;
     }
 
     public void WaterClick()
@@ -343,13 +343,13 @@ public class MainController : MonoBehaviour
     public void GroundClick()
     {
         BreackAll();
-        RaycastHit p;
+        RaycastHit hit;
         var ray = main_camera.ScreenPointToRay(Input.mousePosition);
-        Physics.Raycast(ray, out p, float.PositiveInfinity, path_serch_layer_allowed);
-        if (!p.collider || p.collider.CompareTag("Water"))
+        Physics.Raycast(ray, out hit, float.PositiveInfinity, path_serch_layer_allowed);
+        if (!hit.collider || hit.collider.CompareTag("Water"))
             return;
         inter_controller.Hide();
-        player.destiny.Set(p.point);
+        player.destiny.Set(hit.point);
         player.UpdateDestination();
     }
 
@@ -578,14 +578,14 @@ public class MainController : MonoBehaviour
         inter_controller.Hide();
         // Picks a random catch: Random.Range with ints excludes the upper bound, so every index is
         // valid, but the array must not be empty.
-        InteractableObject fished_id = IOCollection.GetInfo( fishing_results_id[UnityEngine.Random.Range(0, fishing_results_id.Length)]);
+        InteractableObject fished_io = IOCollection.GetInfo( fishing_results_id[UnityEngine.Random.Range(0, fishing_results_id.Length)]);
         // A catch the backpack has no room for is left at the player's feet.
-        if (player.backpack.Add(new IORef(fished_id)))
-            MessageQueue.Add(new Message("Catched", IOCollection.GetInfo(fished_id.ID).icon));
+        if (player.backpack.Add(new IORef(fished_io)))
+            MessageQueue.Add(new Message("Catched", IOCollection.GetInfo(fished_io.ID).icon));
         else
         {
             MessageQueue.Add(new Message("Inventory full"));
-            IOCollection.Build(new IORef(fished_id), player.transform.position);
+            IOCollection.Build(new IORef(fished_io), player.transform.position);
         }
         player.SetDefaultAinmation();
         if (Social.localUser.authenticated)

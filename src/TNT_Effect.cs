@@ -50,8 +50,8 @@ public class TNT_Effect : MonoBehaviour
             {
                 // When the crate dies, a separate charge is spawned and the crate is removed; that
                 // charge does the timed blast.
-                var to_a = Instantiate(exlosive);
-                to_a.transform.position = transform.position;
+                var charge = Instantiate(exlosive);
+                charge.transform.position = transform.position;
                 Destroy(gameObject);
 
             };
@@ -89,21 +89,21 @@ public class TNT_Effect : MonoBehaviour
 
         for (int i = 0; i < colliders.Length; i ++)
         {
-            var ids = colliders[i].GetComponent<IDamagable>();
-            if (ids != null)
+            var damagable = colliders[i].GetComponent<IDamagable>();
+            if (damagable != null)
             {
                 float distance = Vector3.Distance(transform.position, colliders[i].transform.position);
                 // Distance is measured to the collider's transform rather than its surface, so an
                 // object can lie inside the sphere and still be more than radius away: it takes the
                 // far damage.
-                float coof = Mathf.Clamp01(1 - (distance / radius));
+                float factor = Mathf.Clamp01(1 - (distance / radius));
 
                 // Damage is interpolated from near to far: with 100 and 10, at half the radius it
                 // is 55, at the centre 100 and at the edge 10.
-                float damage = ((nearest_damage - farest_damage) * coof) + farest_damage;
+                float damage = ((nearest_damage - farest_damage) * factor) + farest_damage;
                 
                 
-                ids.TakeDamage(damage);
+                damagable.TakeDamage(damage);
             }
         }
 

@@ -27,9 +27,9 @@ public class TreeLoader : MonoBehaviour
         foreach (var id in StaticData.level_data.destroyed_trees)
         {
             // A saved ID beyond childCount throws, and a repeated ID throws on Add.
-            var io = transform.GetChild(id).gameObject;
-            destroyed_trees.Add(id, io);
-            to_destroy.Add(io);
+            var tree = transform.GetChild(id).gameObject;
+            destroyed_trees.Add(id, tree);
+            to_destroy.Add(tree);
         }
 
         // The objects are collected first and destroyed afterwards, so GetChild indices are not

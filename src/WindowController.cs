@@ -111,10 +111,10 @@ public class WindowController : MonoBehaviour
 
         // The preview's NavMeshObstacle is removed so it does not carve the NavMesh while
         // following the cursor.
-        var z = dragging_copy_world.GetComponentInChildren<NavMeshObstacle>();
-        if (z != null)
+        var obstacle = dragging_copy_world.GetComponentInChildren<NavMeshObstacle>();
+        if (obstacle != null)
         {
-            Destroy(z);
+            Destroy(obstacle);
         }
 
         dragging_copy.gameObject.SetActive(frame_on_canvas);
